@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class BrakeBt : MonoBehaviour
+{
+    public int brake;
+    public BrakeBt()
+    {
+    }
+    public virtual void Update()
+    {
+        // Released each frame: brake is 1 only while a touch is on the pad this frame.
+        this.brake = 0;
+        int i;
+        Touch[] data;
+        int len;
+        float a = (float)0.2;
+        Color renderColor = this.guiTexture.color;
+        renderColor.a = a;
+        this.guiTexture.color = renderColor;
+        // Any touch over the pad makes it more opaque and sets brake; more than one touch gives
+        // the same result.
+        for (i = 0, data = Input.touches, len = data.Length; i < len; i++)
+        if (this.guiTexture.HitTest(data[i].position))
+        {
+            a = (float)0.75;
+            renderColor = this.guiTexture.color;
+            renderColor.a = a;
+            this.guiTexture.color = renderColor;
+            this.brake = 1;
+        }
+    }
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using Holoville.HOTween;
+
+[System.Serializable]
+public class LoadSceneBT : MonoBehaviour
+{
+	public string SceneToLoad;
+	public AudioSource ClickSound;
+	public bool clicked;
+
+	public virtual void Start ()
+	{
+	}
+
+	public virtual void Update ()
+	{
+		// Fade Effect Doesn't hit alpha 0 :()
+		var col = base.guiTexture.color;
+		// Alpha is forced back to full every frame, so the dimmed press look lasts only for the
+		// frame in which it is set.
+		col.a = (float)(1);
+		base.guiTexture.color = col;
+		
+		if (((Input.GetMouseButton(0) && guiTexture.HitTest(Input.mousePosition))))
+		{
+			float newAlpha = 0.1f;
+			var newCol = base.guiTexture.color;
+			newCol.a = newAlpha;
+			base.guiTexture.color = newCol;
+			StartCoroutine(ChargeScene(SceneToLoad));
+		}
+		
+		#region iOS part
+		var i = 0;
+		 var touches = Input.touches;
+		for (int _nbItems30 = touches.Length; i < _nbItems30; i++)
+		{
+			// The clicked flag lets a touch start the load only once, even if more touches land in
+			// later frames.
+			if ((((guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)) && !clicked))
+			{
+				clicked = true;
+				var val = 0.1f;
+				var x = base.guiTexture.color;
+				x.a = val;
+				base.guiTexture.color = x;
+				StartCoroutine(ChargeScene(SceneToLoad));
+			}
+		}
+		#endregion
+	}
+
+	public virtual IEnumerator ChargeScene (string levelToLoad)
+	{
+		ClickSound.Play();
+		// The half-second wait lets the click sound play before the scene changes.
+		yield return new WaitForSeconds(0.50f);
+		GameManager.levelToLoad = SceneToLoad;
+		// The target scene is stored in GameManager before switching to the "loading" scene.
+		Application.LoadLevel("loading");
+	}
+}

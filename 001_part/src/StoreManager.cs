@@ -1,0 +1,282 @@
+using UnityEngine;
+using System.Collections;
+using Holoville.HOTween;
+using Holoville.HOTween.Core;
+using System;
+using Boo.Lang.Runtime;
+using System.Collections.Generic;
+using UnityScript.Lang;
+
+
+/// <summary>
+/// Car and track picker. The same code serves both screens, with CurrentScene 0 for cars and 1 for
+/// tracks.
+/// </summary>
+[System.Serializable]
+public class StoreManager : MonoBehaviour
+{
+ private TextMesh btText;
+ private TextMesh playerCashTXT;
+ private TextMesh tPrice;
+ private TextMesh tName;
+ private int playerCash;
+ private int currentChoice = 1;
+ private GameObject btLeft;
+ private GameObject btRight;
+ private GameObject btContainer;
+ private GameObject btShop;
+ private GameObject btPlay;
+ private GameObject btLock;
+ 
+ private GameObject btMoreDolls; 
+ private Transform cameraTransform;
+ private Transform uiCameraTransform; 
+ private Transform buyMoreTransform; 
+ 
+ private GameObject gsl; 
+
+ public virtual void Awake()
+ {
+ }
+
+ public virtual void Start()
+ {
+	gsl = GameObject.Find("GameServicesLib") ; 
+	
+	// An object named "car" marks the car screen; without it, the screen is treated as the track
+	// screen.
+	GameObject car = GameObject.Find("car");
+	if (car)
+	   GameManagerx.CurrentScene = 0;
+	else
+	   GameManagerx.CurrentScene = 1; //Race
+
+	
+	// Overrides the field's initial value of 1, so the list always opens on the first entry.
+	currentChoice = 0; 
+	tPrice = ((TextMesh) GameObject.Find("tPrice").GetComponent(typeof(TextMesh))) ; 
+	tName = ((TextMesh) GameObject.Find("tName").GetComponent(typeof(TextMesh))) ; 
+	playerCashTXT = ((TextMesh) GameObject.Find("PlayerCash").GetComponent(typeof(TextMesh))); 
+	btText = ((TextMesh) GameObject.Find("PlayTXT").GetComponent(typeof(TextMesh))) ; 
+	btLock = GameObject.Find("Lock") ; 
+	btContainer = GameObject.Find("BtCont"); 
+	btShop = GameObject.Find("BtShop") ; 
+	btPlay = GameObject.Find("BtBuy") ; 
+	btMoreDolls = GameObject.Find("btmoredolls") ; 
+	
+	btLeft = GameObject.Find("T_0016_BT_back") ;
+	btRight = GameObject.Find("T_0016_BT_Play") ;
+	
+	cameraTransform = GameObject.Find("Main Camera").transform;	
+    uiCameraTransform = GameObject.Find("UiCamera").transform;
+	buyMoreTransform = GameObject.Find("MoreDolls").transform;
+	
+	UpdateInfos() ; 
+ 
+ }
+
+ public virtual void Update()
+ {
+	// Cash is shown as, for example, "1200 T$", refreshed every frame.
+	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManagerx.PlayersCASH, " T$"))) ; 
+ 
+ }
+ 
+ public virtual void GoLeft()
+ {
+	currentChoice  -= 1; 
+	UpdateBT() ; 
+ }
+
+ public virtual void GoRight()
+ {
+	currentChoice  += 1; 
+	UpdateBT() ; 
+ }
+
+ public virtual void UpdateBT()
+ {
+	int max;
+	max = 0;
+	if (GameManagerx.CurrentScene == 0)
+		max = GameManagerx.CarNames.Length; else
+	if (GameManagerx.CurrentScene == 1)
+		max = GameManagerx.TrackNames.Length;
+	
+	// Wraps around at both ends. With 4 entries, choice -1 becomes 3 and choice 4 becomes 0.
+	if (currentChoice < 0)
+		currentChoice = max - 1 ; else
+	if (currentChoice == max)
+		currentChoice = 0;
+	Debug.Log((RuntimeServices.op_Addition("Updating camera ", currentChoice))) ; 
+	StartCoroutine(UpdateCamera()) ; 
+ }
+ 
+ public virtual IEnumerator UpdateCamera()
+ {
+	TweenParms parms = new Holoville.HOTween.TweenParms();
+	// Entries sit 20 units apart on x, so choice 2 moves the camera to (40, 9, -12).
+	parms.Prop("position", new Vector3((currentChoice * 20),9,(-12)));
+	parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic); 
+	Holoville.HOTween.HOTween.To(cameraTransform.transform, 0.75f, parms );
+	// Name, price and buttons update 0.25 s into the 0.75 s camera move, while the camera is still
+	// sliding.
+	yield return new WaitForSeconds(0.25f) ;
+	UpdateInfos() ; 
+ }
+
+ public virtual void UpdateInfos()
+ {
+	if (GameManagerx.CurrentScene == 0)
+	{
+		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.CarNames[currentChoice]))) ; 
+		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.CarCostHuman[currentChoice]))) ; 
+		// Lock flags are strings: "1" means locked and anything else is treated as unlocked.
+		if (GameManagerx.CarLock[currentChoice] == "1")
+		{
+			btLock.gameObject.SetActive(true) ; 
+			btShop.gameObject.SetActive(true) ; 
+			btPlay.gameObject.SetActive(false) ; 
+		}
+		else
+		{
+			btShop.gameObject.SetActive(false) ; 
+			btPlay.gameObject.SetActive(true) ; 
+			btLock.gameObject.SetActive(false) ; 
+		}
+	}
+	else
+	if (GameManagerx.CurrentScene == 1)
+	{
+		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.TrackNames[currentChoice]))) ; 
+		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.TrackCostHuman[currentChoice]))) ; 
+		if (GameManagerx.TrackLock[currentChoice] == "1")
+		{
+			btLock.gameObject.SetActive(true) ; 
+			btShop.gameObject.SetActive(true) ; 
+			btPlay.gameObject.SetActive(false) ; 
+		}
+		else
+		{
+			btShop.gameObject.SetActive(false) ; 
+			btPlay.gameObject.SetActive(true) ; 
+			btLock.gameObject.SetActive(false) ; 
+		}
+	}
+	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManagerx.PlayersCASH, " T$"))) ; 
+ }
+ 
+ public virtual void PlayGame()
+ {
+	if (GameManagerx.CurrentScene == 0)
+	{
+		GameManagerx.SelectedCar = GameManagerx.CarPrefabName[currentChoice] ; 
+		GameManagerx.levelToLoad = "SelectScene" ; 
+	}
+	else
+	if (GameManagerx.CurrentScene == 1)
+	{
+		GameManagerx.SelectedRace = GameManagerx.TrackPrefabName[currentChoice] ; 
+		GameManagerx.levelToLoad = "SelectPowerUp" ; 
+	}
+	
+	// Progress is saved before the Loading scene is requested.
+	GameManagerx.saveProgress() ;
+	Application.LoadLevel("Loading") ;
+	// Moves from car screen 0 to track screen 1. Start on the next store screen sets the value
+	// again from the "car" object.
+	GameManagerx.CurrentScene++ ;
+	currentChoice = 0 ; 
+ }
+ 
+ public virtual void Buy()
+ {
+	if (GameManagerx.CurrentScene == 0)
+	   if (GameManagerx.CarLock[currentChoice] == "1")
+	  {
+		Debug.Log("La voiture est bloquée on achète") ; 
+		// Cash equal to the cost is enough; buyCar is called only after this check.
+		if (GameManagerx.CarCost[currentChoice] <= GameManagerx.PlayersCASH)
+		{
+		   Debug.Log("Le joueur à assez de thune") ; 
+		   GameManagerx.buyCar(currentChoice) ; 
+		   UpdateInfos() ; 
+		}
+		else
+		{
+			Debug.Log("Le joueur n'a pas assez de thune") ; 
+		}
+	  }
+	  else
+	  {
+		Debug.Log("La voiture n'est pas bloqué on vas essayer de jouer avec") ; 
+	  }else
+	if (GameManagerx.CurrentScene == 1)
+	   if (GameManagerx.TrackLock[currentChoice] == "1")
+	  {
+		Debug.Log("Le niveau est bloqué, achat") ; 
+		if (GameManagerx.TrackCost[currentChoice] <= GameManagerx.PlayersCASH)
+		{
+		   Debug.Log("Le joueur à assez de thune") ; 
+		   GameManagerx.buyLevel(currentChoice) ;
+		   UpdateInfos() ; 
+		}
+		else
+		{
+			Debug.Log("Le joueur n'a pas assez de thune") ; 
+		}
+	  
+	  }
+	  else
+	  {
+		Debug.Log("Le niveau n'est pas bloqué, jouer avec tentative") ; 
+	  }
+
+ }
+ 
+ public virtual IEnumerator BuyMore()
+ {
+	// The services object is optional; without it the panel still opens.
+	if (gsl != null)
+	   gsl.SendMessage("LogPage", "BuyMoreClick") ; 
+	
+	Debug.Log("Open the BuyMore panel");
+	TweenParms parms = new Holoville.HOTween.TweenParms();
+	// Same 7-unit slide as the power-up screen; BuyMore and CancelBuy must alternate or the panel
+	// drifts.
+	parms.Prop("position", (buyMoreTransform.position + new Vector3(0, 7, 0)));
+	parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic); 
+	Holoville.HOTween.HOTween.To(buyMoreTransform, 0.75f, parms );
+	yield return new WaitForSeconds(0.5f) ;
+	this.btMoreDolls.SetActive(false);
+	parms.AutoKill(true);
+ }
+ 
+ public virtual IEnumerator CancelBuy()
+ {
+	Debug.Log("Close the BuyMore panel");
+	TweenParms parms = new Holoville.HOTween.TweenParms();
+	parms.Prop("position", (buyMoreTransform.position - new Vector3(0, 7, 0)));
+	parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic); 
+	Holoville.HOTween.HOTween.To(buyMoreTransform, 0.5f, parms );
+	yield return new WaitForSeconds(0.25f) ;
+	
+	this.btMoreDolls.SetActive(true);
+	parms.AutoKill(true);
+ } 
+ 
+ public virtual void GoHome()
+ {
+	Debug.Log("GoHome") ;
+	GameManagerx.CurrentScene = 0 ; 
+	GameManagerx.levelToLoad = "Home" ; 
+	Application.LoadLevel("Loading") ; 
+ }
+
+
+ public virtual void Main()
+ {
+	return ; 
+ }
+
+}

@@ -1,0 +1,127 @@
+using UnityEngine;
+using Holoville.HOTween.Core;
+using Holoville.HOTween;
+
+[System.Serializable]
+public class SwithCarBt : MonoBehaviour
+{
+	public Transform podium;
+	public float goPos;
+	public bool canSwitch = true;
+	public GameObject Menu;
+	public float cpos = 1;
+	public GUITexture leftBT;
+	public GUITexture rightBT;
+	public Manager theManager;
+	private int distanceBetween = 20;
+
+	public virtual void Start () => affichageselectifbt();
+
+	public virtual void affichageselectifbt ()
+	{
+		// Hides the arrow at either end of the list, so the index cannot be stepped below 1 or
+		// above MaxVoiture from the buttons.
+		if ((theManager.VoitureActuel == 1))
+		{
+			leftBT.gameObject.SetActive(false);
+		}
+		else
+		{
+			leftBT.gameObject.SetActive(true);
+		}
+		if ((theManager.VoitureActuel == theManager.MaxVoiture))
+		{
+			rightBT.gameObject.SetActive(false);
+		}
+		else
+		{
+			rightBT.gameObject.SetActive(true);
+		}
+	}
+
+	public virtual void switchToSelectable ()
+	{
+		canSwitch = true;
+		affichageselectifbt();
+		Menu.gameObject.SetActive(true);
+		theManager.showcurrentcarsfiche();
+	}
+
+	public virtual void rotateTo (float destpos)
+	{
+		// canSwitch stays false until OnComplete calls switchToSelectable. Presses during the 0.25
+		// s delay and the 0.75 s tween are ignored.
+		if (((canSwitch)))
+		{
+			theManager.hidecurrentcarsfiche();
+			Menu.gameObject.SetActive(false);
+			canSwitch = false;
+			// The destination is relative to the current x. Left moves the podium +20 and Right
+			// moves it -20.
+			goPos = podium.transform.position.x + destpos;
+			var parms = new TweenParms();
+			parms.OnComplete(new TweenDelegate.TweenCallback(switchToSelectable));
+			parms.Prop("position", new Vector3(goPos, (float)(0), (float)(0)));
+			parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic);
+			parms.Delay(0.25f);
+			HOTween.To(podium.transform, (float)(0.75f), parms);
+		}
+	}
+
+	public virtual void Update ()
+	{
+		// Fade Effect Doesn't hit alpha 0 :()
+		var col = this.guiTexture.color;
+		col.a = (float)(1);
+		guiTexture.color = col;
+		var i = 0;
+		var touches = Input.touches;
+		for (int _nbItems34 = touches.Length; i < _nbItems34; i++)
+		{
+			// There is no touch-phase check here, so a held touch is seen again on every frame.
+			if (this.guiTexture.HitTest(touches[i].position))
+			{
+				var val = 0.35f;
+				var x = guiTexture.color;
+				x.a = val;
+				guiTexture.color = x;
+				var os = this.name;
+				if ((os == "Left"))
+				{
+					theManager.VoitureActuel = theManager.VoitureActuel - 1;
+					rotateTo((float)(distanceBetween));
+				}
+				else
+				{
+					if ((os == "Right"))
+					{
+						theManager.VoitureActuel = theManager.VoitureActuel + 1;
+						rotateTo((float)(-distanceBetween));
+					}
+				}
+			}
+		}
+		// With the mouse, the action fires on button release.
+		if ((Input.GetMouseButtonUp(0) && guiTexture.HitTest(Input.mousePosition)))
+		{
+			var val2 = 0.35f;
+			var x2 = base.guiTexture.color;
+			x2.a = val2;
+			base.guiTexture.color = x2;
+			var os2 = this.name;
+			if ((os2 == "Left"))
+			{
+				theManager.VoitureActuel = theManager.VoitureActuel - 1;
+				rotateTo((float)(distanceBetween));
+			}
+			else
+			{
+				if ((os2 == "Right"))
+				{
+					theManager.VoitureActuel = theManager.VoitureActuel + 1;
+					rotateTo((float)(-distanceBetween));
+				}
+			}
+		}
+	}
+}

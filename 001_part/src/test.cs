@@ -1,0 +1,25 @@
+using System;   
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour. None of its methods do anything.
+/// </summary>
+[Serializable]
+public class test : MonoBehaviour
+{
+  public test()
+  {
+  }
+
+  public virtual void Start()
+  {
+  }
+
+  public virtual void Update()
+  {
+  }
+
+  public virtual void Main()
+  {
+  }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections;
+
+public class DelayedLoadCX : MonoBehaviour
+{
+
+    private string levelToLoad;
+
+    // Use this for initialization
+    void Start()
+    {
+
+        StartCoroutine(WaitNLoad());
+    }
+
+    IEnumerator WaitNLoad()
+    {
+        // Reads the static GameManagerx.levelToLoad, not the private field above, so that value
+        // must be set before this scene starts.
+        AsyncOperation async = Application.LoadLevelAsync(GameManagerx.levelToLoad);
+        yield return async;
+
+        AutoFade.LoadLevel(GameManagerx.levelToLoad, 2f, 1, Color.black);
+    }
+
+
+}
