@@ -90,12 +90,30 @@ public class GameManager : MonoBehaviour
 	[NonSerialized]
 	public static bool BonusC;
 
+	/// <summary>
+	/// How often a full-screen ad shows, as the services' distant config sets it.
+	/// </summary>
+	[NonSerialized]
+	public static int frequencePub;
+
+	/// <summary>
+	/// The GameManager object's own AudioSource, played when cash is credited; set in Start.
+	/// </summary>
+	[NonSerialized]
+	public static AudioSource cashSound;
+
 	public static void buyCar(int w)
 	{
 		// There is no balance check here; callers check cash before buying.
 		GameManager.PlayersCASH -= GameManager.CarCost[w];
 		GameManager.CarLock[w] = "0";
 		// Progress is saved right after each purchase.
+		GameManager.saveProgress();
+	}
+
+	public static void addMoney(int amount)
+	{
+		GameManager.PlayersCASH += amount;
 		GameManager.saveProgress();
 	}
 
@@ -112,6 +130,7 @@ public class GameManager : MonoBehaviour
 		{
 			mobile = false;
 		}
+		GameManager.cashSound = this.GetComponent(typeof(AudioSource)) as AudioSource;
 		this.LoadData();
 	}
 

@@ -46,9 +46,9 @@ public class PowerUpManager : MonoBehaviour
    
 	// Bonuses are cleared on every visit, so selections never carry over from an earlier visit to
 	// this screen.
-	GameManagerx.BonusA = false ; 
-	GameManagerx.BonusB = false ; 
-	GameManagerx.BonusC = false ; 
+	GameManager.BonusA = false ; 
+	GameManager.BonusB = false ; 
+	GameManager.BonusC = false ; 
 	btMoreDolls = GameObject.Find("btmoredolls");
     cameraTransform = GameObject.Find("Main Camera").transform;	
     uiCameraTransform = GameObject.Find("UiCamera").transform;
@@ -70,8 +70,8 @@ public class PowerUpManager : MonoBehaviour
  public virtual void GoHome()
  {
 	Debug.Log("GoHome") ;
-	GameManagerx.CurrentScene = 0 ; 
-	GameManagerx.levelToLoad = "Home" ; 
+	GameManager.CurrentScene = 0 ; 
+	GameManager.levelToLoad = "Home" ; 
 	Application.LoadLevel("Loading") ; 
  }
 
@@ -79,22 +79,22 @@ public class PowerUpManager : MonoBehaviour
  {
 	// While the buy-more panel is open, item taps are ignored.
 	if(!isBuyMoreOpened)
-	  if (GameManagerx.BonusA == false && GameManagerx.PlayersCASH >= 500)
+	  if (GameManager.BonusA == false && GameManager.PlayersCASH >= 500)
 		{
 			// Item A costs 500, and toggling it again refunds the same 500. For example, 1200
 			// becomes 700 and then 1200 again.
-			GameManagerx.PlayersCASH -= 500 ; 
-			GameManagerx.saveProgress() ;
-			GameManagerx.BonusA = true ; 
+			GameManager.PlayersCASH -= 500 ; 
+			GameManager.saveProgress() ;
+			GameManager.BonusA = true ; 
 			updatePlayerCash() ; 
 			((GameObject)itemAOk.gameObject).SetActive(true) ; 
 		}
-		else if (GameManagerx.BonusA == true)
+		else if (GameManager.BonusA == true)
 		{
 			// This refund is reached only when the bonus is already active, whatever the cash.
-			GameManagerx.PlayersCASH += 500 ; 
-			GameManagerx.saveProgress() ;
-			GameManagerx.BonusA = false ; 
+			GameManager.PlayersCASH += 500 ; 
+			GameManager.saveProgress() ;
+			GameManager.BonusA = false ; 
 			updatePlayerCash() ; 
 			((GameObject)itemAOk.gameObject).SetActive(false) ; 
 		}
@@ -103,20 +103,20 @@ public class PowerUpManager : MonoBehaviour
  public virtual void buyItemB()
  {
 	if(!isBuyMoreOpened)
-		if (GameManagerx.BonusB == false && GameManagerx.PlayersCASH >= 800)
+		if (GameManager.BonusB == false && GameManager.PlayersCASH >= 800)
 		{
 			// Items B and C cost 800 each and refund the same amount.
-			GameManagerx.PlayersCASH -= 800 ; 
-			GameManagerx.saveProgress() ;
-            GameManagerx.BonusB = true ; 
+			GameManager.PlayersCASH -= 800 ; 
+			GameManager.saveProgress() ;
+            GameManager.BonusB = true ; 
 			updatePlayerCash() ; 
 			((GameObject)itemBOk.gameObject).SetActive(true) ; 
 		}
-		else if (GameManagerx.BonusB == true)
+		else if (GameManager.BonusB == true)
 		{
-			GameManagerx.PlayersCASH += 800 ; 
+			GameManager.PlayersCASH += 800 ; 
 			GameManager.saveProgress() ;
-			GameManagerx.BonusB = false ; 
+			GameManager.BonusB = false ; 
 			updatePlayerCash() ; 
 			((GameObject)itemBOk.gameObject).SetActive(false) ; 
 		}
@@ -125,19 +125,19 @@ public class PowerUpManager : MonoBehaviour
  public virtual void buyItemC()
  {
 	if(!isBuyMoreOpened)
-		if (GameManagerx.BonusC == false && GameManagerx.PlayersCASH >= 800)
+		if (GameManager.BonusC == false && GameManager.PlayersCASH >= 800)
 		{
-			GameManagerx.PlayersCASH -= 800 ; 
-			GameManagerx.saveProgress() ;
-			GameManagerx.BonusC = true ; 
+			GameManager.PlayersCASH -= 800 ; 
+			GameManager.saveProgress() ;
+			GameManager.BonusC = true ; 
 			updatePlayerCash() ; 
 			((GameObject)itemCOk.gameObject).SetActive(true) ; 
 		}
-		else if (GameManagerx.BonusC == true)
+		else if (GameManager.BonusC == true)
 		{
-			GameManagerx.PlayersCASH += 800 ; 
-			GameManagerx.saveProgress() ;
-			GameManagerx.BonusC = false ; 
+			GameManager.PlayersCASH += 800 ; 
+			GameManager.saveProgress() ;
+			GameManager.BonusC = false ; 
 			updatePlayerCash() ; 
 			((GameObject)itemCOk.gameObject).SetActive(false) ; 
 		}
@@ -146,14 +146,14 @@ public class PowerUpManager : MonoBehaviour
  public virtual void PlayGame()
  {
 	// SelectedRace, set on the track screen, names the scene that the Loading scene opens next.
-	GameManagerx.levelToLoad = GameManagerx.SelectedRace ; 
+	GameManager.levelToLoad = GameManager.SelectedRace ; 
 	Application.LoadLevel("loading") ; 
  }
 
  public virtual void updatePlayerCash()
  {
 	// Shows text such as "Your cash:1200 $", with no space after the colon.
-	PlayerCashTEXT.text = (RuntimeServices.op_Addition(RuntimeServices.op_Addition("Your cash:", GameManagerx.PlayersCASH), " $")) ; 
+	PlayerCashTEXT.text = (RuntimeServices.op_Addition(RuntimeServices.op_Addition("Your cash:", GameManager.PlayersCASH), " $")) ; 
  }
 
  public virtual IEnumerator BuyMore()

@@ -47,9 +47,9 @@ public class StoreManager : MonoBehaviour
 	// screen.
 	GameObject car = GameObject.Find("car");
 	if (car)
-	   GameManagerx.CurrentScene = 0;
+	   GameManager.CurrentScene = 0;
 	else
-	   GameManagerx.CurrentScene = 1; //Race
+	   GameManager.CurrentScene = 1; //Race
 
 	
 	// Overrides the field's initial value of 1, so the list always opens on the first entry.
@@ -78,7 +78,7 @@ public class StoreManager : MonoBehaviour
  public virtual void Update()
  {
 	// Cash is shown as, for example, "1200 T$", refreshed every frame.
-	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManagerx.PlayersCASH, " T$"))) ; 
+	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManager.PlayersCASH, " T$"))) ; 
  
  }
  
@@ -98,10 +98,10 @@ public class StoreManager : MonoBehaviour
  {
 	int max;
 	max = 0;
-	if (GameManagerx.CurrentScene == 0)
-		max = GameManagerx.CarNames.Length; else
-	if (GameManagerx.CurrentScene == 1)
-		max = GameManagerx.TrackNames.Length;
+	if (GameManager.CurrentScene == 0)
+		max = GameManager.CarNames.Length; else
+	if (GameManager.CurrentScene == 1)
+		max = GameManager.TrackNames.Length;
 	
 	// Wraps around at both ends. With 4 entries, choice -1 becomes 3 and choice 4 becomes 0.
 	if (currentChoice < 0)
@@ -127,12 +127,12 @@ public class StoreManager : MonoBehaviour
 
  public virtual void UpdateInfos()
  {
-	if (GameManagerx.CurrentScene == 0)
+	if (GameManager.CurrentScene == 0)
 	{
-		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.CarNames[currentChoice]))) ; 
-		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.CarCostHuman[currentChoice]))) ; 
+		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.CarNames[currentChoice]))) ; 
+		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.CarCostHuman[currentChoice]))) ; 
 		// Lock flags are strings: "1" means locked and anything else is treated as unlocked.
-		if (GameManagerx.CarLock[currentChoice] == "1")
+		if (GameManager.CarLock[currentChoice] == "1")
 		{
 			btLock.gameObject.SetActive(true) ; 
 			btShop.gameObject.SetActive(true) ; 
@@ -146,11 +146,11 @@ public class StoreManager : MonoBehaviour
 		}
 	}
 	else
-	if (GameManagerx.CurrentScene == 1)
+	if (GameManager.CurrentScene == 1)
 	{
-		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.TrackNames[currentChoice]))) ; 
-		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManagerx.TrackCostHuman[currentChoice]))) ; 
-		if (GameManagerx.TrackLock[currentChoice] == "1")
+		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.TrackNames[currentChoice]))) ; 
+		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.TrackCostHuman[currentChoice]))) ; 
+		if (GameManager.TrackLock[currentChoice] == "1")
 		{
 			btLock.gameObject.SetActive(true) ; 
 			btShop.gameObject.SetActive(true) ; 
@@ -163,43 +163,43 @@ public class StoreManager : MonoBehaviour
 			btLock.gameObject.SetActive(false) ; 
 		}
 	}
-	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManagerx.PlayersCASH, " T$"))) ; 
+	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManager.PlayersCASH, " T$"))) ; 
  }
  
  public virtual void PlayGame()
  {
-	if (GameManagerx.CurrentScene == 0)
+	if (GameManager.CurrentScene == 0)
 	{
-		GameManagerx.SelectedCar = GameManagerx.CarPrefabName[currentChoice] ; 
-		GameManagerx.levelToLoad = "SelectScene" ; 
+		GameManager.SelectedCar = GameManager.CarPrefabName[currentChoice] ; 
+		GameManager.levelToLoad = "SelectScene" ; 
 	}
 	else
-	if (GameManagerx.CurrentScene == 1)
+	if (GameManager.CurrentScene == 1)
 	{
-		GameManagerx.SelectedRace = GameManagerx.TrackPrefabName[currentChoice] ; 
-		GameManagerx.levelToLoad = "SelectPowerUp" ; 
+		GameManager.SelectedRace = GameManager.TrackPrefabName[currentChoice] ; 
+		GameManager.levelToLoad = "SelectPowerUp" ; 
 	}
 	
 	// Progress is saved before the Loading scene is requested.
-	GameManagerx.saveProgress() ;
+	GameManager.saveProgress() ;
 	Application.LoadLevel("Loading") ;
 	// Moves from car screen 0 to track screen 1. Start on the next store screen sets the value
 	// again from the "car" object.
-	GameManagerx.CurrentScene++ ;
+	GameManager.CurrentScene++ ;
 	currentChoice = 0 ; 
  }
  
  public virtual void Buy()
  {
-	if (GameManagerx.CurrentScene == 0)
-	   if (GameManagerx.CarLock[currentChoice] == "1")
+	if (GameManager.CurrentScene == 0)
+	   if (GameManager.CarLock[currentChoice] == "1")
 	  {
 		Debug.Log("La voiture est bloquée on achète") ; 
 		// Cash equal to the cost is enough; buyCar is called only after this check.
-		if (GameManagerx.CarCost[currentChoice] <= GameManagerx.PlayersCASH)
+		if (GameManager.CarCost[currentChoice] <= GameManager.PlayersCASH)
 		{
 		   Debug.Log("Le joueur à assez de thune") ; 
-		   GameManagerx.buyCar(currentChoice) ; 
+		   GameManager.buyCar(currentChoice) ; 
 		   UpdateInfos() ; 
 		}
 		else
@@ -211,14 +211,14 @@ public class StoreManager : MonoBehaviour
 	  {
 		Debug.Log("La voiture n'est pas bloqué on vas essayer de jouer avec") ; 
 	  }else
-	if (GameManagerx.CurrentScene == 1)
-	   if (GameManagerx.TrackLock[currentChoice] == "1")
+	if (GameManager.CurrentScene == 1)
+	   if (GameManager.TrackLock[currentChoice] == "1")
 	  {
 		Debug.Log("Le niveau est bloqué, achat") ; 
-		if (GameManagerx.TrackCost[currentChoice] <= GameManagerx.PlayersCASH)
+		if (GameManager.TrackCost[currentChoice] <= GameManager.PlayersCASH)
 		{
 		   Debug.Log("Le joueur à assez de thune") ; 
-		   GameManagerx.buyLevel(currentChoice) ;
+		   GameManager.buyLevel(currentChoice) ;
 		   UpdateInfos() ; 
 		}
 		else
@@ -268,8 +268,8 @@ public class StoreManager : MonoBehaviour
  public virtual void GoHome()
  {
 	Debug.Log("GoHome") ;
-	GameManagerx.CurrentScene = 0 ; 
-	GameManagerx.levelToLoad = "Home" ; 
+	GameManager.CurrentScene = 0 ; 
+	GameManager.levelToLoad = "Home" ; 
 	Application.LoadLevel("Loading") ; 
  }
 

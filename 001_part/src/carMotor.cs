@@ -121,7 +121,7 @@ public class carMotor : MonoBehaviour
 
 	public virtual void Start()
 	{
-		forMobile = GameManagerx.mobile;
+		forMobile = GameManager.mobile;
 		skid = ((Skidmarks)(UnityEngine.Object.FindObjectOfType(typeof(Skidmarks))));
 		tr = transform;
 
@@ -149,7 +149,7 @@ public class carMotor : MonoBehaviour
 			}
 		}
 
-		cType = GameManagerx.controlType;
+		cType = GameManager.controlType;
 
 	}
 

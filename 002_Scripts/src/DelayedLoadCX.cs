@@ -15,12 +15,12 @@ public class DelayedLoadCX : MonoBehaviour
 
     IEnumerator WaitNLoad()
     {
-        // Reads the static GameManagerx.levelToLoad, not the private field above, so that value
+        // Reads the static GameManager.levelToLoad, not the private field above, so that value
         // must be set before this scene starts.
-        AsyncOperation async = Application.LoadLevelAsync(GameManagerx.levelToLoad);
+        AsyncOperation async = Application.LoadLevelAsync(GameManager.levelToLoad);
         yield return async;
 
-        AutoFade.LoadLevel(GameManagerx.levelToLoad, 2f, 1, Color.black);
+        AutoFade.LoadLevel(GameManager.levelToLoad, 2f, 1, Color.black);
     }
 
 

@@ -227,15 +227,15 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		{
 		case SKU_PACK_A:
 			Debug.Log("bought packa");
-			GameManagerx.addMoney(10000);
+			GameManager.addMoney(10000);
 			break;
 		case SKU_PACK_B:
 			Debug.Log("bought packb");
-			GameManagerx.addMoney(25000);
+			GameManager.addMoney(25000);
 			break;
 		case SKU_PACK_C:
 			Debug.Log("bought packc");
-			GameManagerx.addMoney(75000);
+			GameManager.addMoney(75000);
 			break;
 		case SKU_NO_ADS:
 			Debug.Log("Calling GlobalManager.instance.RemoveAds()");
@@ -270,7 +270,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		LogPage("PurchaseSuccess: "+purchase.Sku);
 		string url = "http://games-portal.example/statsgames/log.php";
 		WWW _www = new WWW(url);
-		GameManagerx.cashSound.Play();
+		GameManager.cashSound.Play();
 		GetProductPurchase(purchase.Sku);
 		store.consumeProduct(purchase);
 	}
@@ -420,8 +420,8 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 	
 	void RVAdCredited(int credits)
 	{	LogPage("SupersonicAds video complet");
-		GameManagerx.addMoney(10000);
-		GameManagerx.cashSound.Play();
+		GameManager.addMoney(10000);
+		GameManager.cashSound.Play();
 		Debug.Log("Rewarded the user with " + credits + " Credits");
 	}
 
@@ -606,7 +606,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 				Delayvar = float.Parse(arr[5]);
 				Frequence = int.Parse(arr[6]);
 				HomeAd = arr[7] == "0"?false:true;
-				GameManagerx.frequencePub = Frequence;
+				GameManager.frequencePub = Frequence;
 				Debug.Log("Frequence " + Frequence);
 				StartCoroutine("loadDistantPromoPic");
 			}else{
@@ -619,7 +619,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 				HomeAd = false;
 				CurrentAdNetwork = defaultAdNetwork;
 				ModeAgressif = "0";
-				GameManagerx.frequencePub = 3;
+				GameManager.frequencePub = 3;
 			}
 
 			Debug.Log("Je suis en mode agressif ?"+ModeAgressif);

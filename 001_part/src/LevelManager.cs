@@ -5,7 +5,7 @@ using Holoville.HOTween;
 
 [System.Serializable]
 [RequireComponent (typeof (AudioSource))]
-public class LevelManagerOld : MonoBehaviour {
+public class LevelManager : MonoBehaviour {
     /// <summary>
     /// Seconds left; Clock takes one off per tick and ends the level at zero or below.
     /// </summary>
@@ -32,9 +32,9 @@ public class LevelManagerOld : MonoBehaviour {
     [System.NonSerialized]
     public static bool gameEnded;
     [System.NonSerialized]
-    public static bool gameStarted;
+    public bool gameStarted;
     [System.NonSerialized]
-    public static bool canNotSlowMotion;
+    public bool canNotSlowMotion;
     Analytics Stats;
     TextMesh ScoreGui;
     public int ArcheScorePoint = 40;
@@ -53,7 +53,7 @@ public class LevelManagerOld : MonoBehaviour {
     int finalscore;
     GameObject BtNext;
     [System.NonSerialized]
-    public static bool gamePaused;
+    public bool gamePaused;
     
     public virtual void Awake () {
         StartPoint = GameObject.FindGameObjectsWithTag("PlayerSpawn");
@@ -76,7 +76,7 @@ public class LevelManagerOld : MonoBehaviour {
 
         // This needs the selected car name to match a prefab under Resources; if it does not, the
         // cast gives null.
-        Car = Instantiate(Resources.Load(GameManagerx.SelectedCar), t.position , t.rotation )  as GameObject;
+        Car = Instantiate(Resources.Load(GameManager.SelectedCar), t.position , t.rotation )  as GameObject;
 
         Car.name = "Car"; 
         GameObject[] spawnCoinPoints;
@@ -102,7 +102,7 @@ public class LevelManagerOld : MonoBehaviour {
         Stunt2.gameObject.SetActive(false);
         Stunt3.gameObject.SetActive(false);
         
-        if (GameManagerx.controlType == "touch"){
+        if (GameManager.controlType == "touch"){
                 
         }else {
             
@@ -156,7 +156,7 @@ public class LevelManagerOld : MonoBehaviour {
         StartCoroutine(decompte());
         // This runs after decompte has started, but Clock is not scheduled until the countdown
         // ends, so the extra 20 seconds are always counted.
-        if (GameManagerx.BonusA){
+        if (GameManager.BonusA){
             time += 20;
         }
     }
@@ -300,7 +300,7 @@ public class LevelManagerOld : MonoBehaviour {
         drxt.text = "" + drscore;
         
         yield return new WaitForSeconds(tdelay/2);
-        if (GameManagerx.BonusB){
+        if (GameManager.BonusB){
             drxt.text = "" + drscore + " x 2";
             // Bonus B adds drift a second time, so the 123 of drift points count as 246.
             finalscore = finalscore + drscore;
@@ -311,7 +311,7 @@ public class LevelManagerOld : MonoBehaviour {
         stxt.text = "" + stuntPoints;
         
         yield return new WaitForSeconds(tdelay/2);
-        if (GameManagerx.BonusC){
+        if (GameManager.BonusC){
             stxt.text = "" + stuntPoints + " x 2";
             // Bonus C adds the truncated stunt points a second time.
             finalscore = (int)(finalscore + stuntPoints);
@@ -324,8 +324,8 @@ public class LevelManagerOld : MonoBehaviour {
 
         // Cash is credited and saved before the total is shown, so leaving the screen early still
         // keeps the earnings.
-        GameManagerx.PlayersCASH += finalscore;
-        GameManagerx.saveProgress();
+        GameManager.PlayersCASH += finalscore;
+        GameManager.saveProgress();
 
         yield return new WaitForSeconds(tdelay);
         totaltxt.gameObject.SetActive(true);
@@ -333,15 +333,15 @@ public class LevelManagerOld : MonoBehaviour {
         
         yield return new WaitForSeconds(tdelay);
         totalCash.gameObject.SetActive(true);
-        totalCash.text = "" + GameManagerx.PlayersCASH;
+        totalCash.text = "" + GameManager.PlayersCASH;
 
         yield return new WaitForSeconds(tdelay);
         BtNext.SetActive(true);
         
         // The bonuses only last one level; they are cleared once the results have been applied.
-        GameManagerx.BonusA = false;
-        GameManagerx.BonusB = false;
-        GameManagerx.BonusC = false;
+        GameManager.BonusA = false;
+        GameManager.BonusB = false;
+        GameManager.BonusC = false;
     }
     
     public virtual void showContinueBT () {
@@ -402,10 +402,10 @@ public class LevelManagerOld : MonoBehaviour {
         if (GamePaused){       
             Pause();
         }
-        GameManagerx.levelToLoad = "selectCar";
+        GameManager.levelToLoad = "selectCar";
         Application.LoadLevel("Loading");
         AdManagerObj.SendMessage("ShowFullScreenAd");
-        GameManagerx.CurrentScene = 0;
+        GameManager.CurrentScene = 0;
     }
     
     public virtual void GoHome () {
@@ -414,8 +414,8 @@ public class LevelManagerOld : MonoBehaviour {
         if (GamePaused){       
             Pause();
         }
-        GameManagerx.CurrentScene = 0;
-        GameManagerx.levelToLoad = "Home";
+        GameManager.CurrentScene = 0;
+        GameManager.levelToLoad = "Home";
         Application.LoadLevel("Loading");
     }
     
@@ -424,7 +424,7 @@ public class LevelManagerOld : MonoBehaviour {
          if (GamePaused){       
             Pause();
         }
-        GameManagerx.levelToLoad = Application.loadedLevelName;
+        GameManager.levelToLoad = Application.loadedLevelName;
         Application.LoadLevel("Loading");
         AdManagerObj.SendMessage("ShowFullScreenAd");
     }
