@@ -54,7 +54,7 @@ public class HomeBt : MonoBehaviour
 		this.levelmanager.gameStarted = false;
 		this.pManager.UnPauseTheGame();
 		// The target scene is passed through GameManager, and the loading scene loads it.
-		GameManager.levelToLoad = "HomeGame";
+		GameManager.levelToLoad = "Home";
 		Application.LoadLevel("loading");
 	}
 

@@ -86,9 +86,8 @@ public class LevelManager : MonoBehaviour {
         var total = spawnCoinPoints.Length;
         var wanted = 39;
         var sample = RandFuncs.SampleRemove(total,wanted);
-        // The loop stops at Length-1, so the last spawn point never gets a coin; the sample is not
-        // used here.
-        for(var x = 0; x < spawnCoinPoints.Length-1; x++)
+        // Every spawn point gets a coin; the sample is not used here.
+        for(var x = 0; x < spawnCoinPoints.Length; x++)
         {
          Instantiate(CoinPrefab,spawnCoinPoints[x].transform.position, spawnCoinPoints[x].transform.rotation);
         }
@@ -397,9 +396,7 @@ public class LevelManager : MonoBehaviour {
 
     public virtual void GoGarage () {
         Debug.Log("GoGarage");
-        // This checks the instance field GamePaused, which Pause never sets; Pause uses the static
-        // gamePaused.
-        if (GamePaused){       
+        if (gamePaused){       
             Pause();
         }
         GameManager.levelToLoad = "selectCar";
@@ -411,7 +408,7 @@ public class LevelManager : MonoBehaviour {
     public virtual void GoHome () {
     
         Debug.Log("GoHome");
-        if (GamePaused){       
+        if (gamePaused){       
             Pause();
         }
         GameManager.CurrentScene = 0;
@@ -421,7 +418,7 @@ public class LevelManager : MonoBehaviour {
     
     public virtual void RestartLevel () {
         Debug.Log("RestartLevel");
-         if (GamePaused){       
+         if (gamePaused){       
             Pause();
         }
         GameManager.levelToLoad = Application.loadedLevelName;

@@ -21,8 +21,8 @@ public class RestartRaceBT : MonoBehaviour
 				var x = this.guiTexture.color;
 				x.a = val;
 				base.guiTexture.color = x;
-				// A touch reloads the scene named "Race".
-				GameManager.levelToLoad = "Race";
+				// A touch reloads GameManager.SelectedRace.
+				GameManager.levelToLoad = GameManager.SelectedRace;
 				Application.LoadLevel("loading");
 			}
 		}
