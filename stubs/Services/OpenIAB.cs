@@ -73,6 +73,13 @@ public static class OpenIABEventManager
     public static event Action<OnePF.Inventory> queryInventorySucceededEvent;
     public static event Action<string> queryInventoryFailedEvent;
 
+    // A fresh world (Host.Reset) has no subscribers left from the last one.
+    internal static void Reset()
+    {
+        billingSupportedEvent = null; billingNotSupportedEvent = null; purchaseSucceededEvent = null;
+        purchaseFailedEvent = null; queryInventorySucceededEvent = null; queryInventoryFailedEvent = null;
+    }
+
     internal static void RaiseBillingSupported() { if (billingSupportedEvent != null) billingSupportedEvent(); }
     internal static void RaiseQueryInventorySucceeded(OnePF.Inventory inv) { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(inv); }
     internal static void RaisePurchaseFailed(int code, string message) { if (purchaseFailedEvent != null) purchaseFailedEvent(code, message); }

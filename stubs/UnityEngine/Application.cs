@@ -28,7 +28,7 @@ namespace UnityEngine
 
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
-            if (!World.scenes.ContainsKey(levelName)) { World.RequestLoad(levelName, null); return null; }
+            if (levelName == null || !World.scenes.ContainsKey(levelName)) { World.RequestLoad(levelName, null); return null; }
             var op = new AsyncOperation();
             World.RequestLoad(levelName, op);
             return op;

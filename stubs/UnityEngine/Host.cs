@@ -22,6 +22,7 @@ namespace UnityEngine
         public static void Reset()
         {
             World.Reset();
+            OpenIABEventManager.Reset();
             Log.Clear();
             ScreenWidth = 1280;
             ScreenHeight = 720;

@@ -187,7 +187,7 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
                     Rigidbody ra = a.attachedRigidbody;
-                    if (ra != null && ra == b.attachedRigidbody) continue;
+                    if (ra == null ? b.attachedRigidbody == null : ra == b.attachedRigidbody) continue; // needs one body, not the same one
                     if (Overlap(a, b)) now.Add(a.id < b.id ? (a, b) : (b, a));
                 }
             List<(Collider, Collider)> before = touching;

@@ -2,6 +2,7 @@
 // WWW does a real fetch through one shared HttpClient (honours http_proxy); file:// urls read the file.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -13,6 +14,10 @@ namespace UnityEngine
     public class WWW : IDone
     {
         static readonly HttpClient client = new HttpClient();
+        internal static readonly List<WWW> inFlight = new List<WWW>();
+        readonly double startedAt = World.realTime;
+        readonly Stopwatch watch = Stopwatch.StartNew();
+        readonly Task fetch;
 
         volatile bool done;
         string _error;
@@ -22,7 +27,8 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            Task.Run(() => Fetch(url)).ContinueWith(t =>
+            inFlight.Add(this);
+            fetch = Task.Run(() => Fetch(url)).ContinueWith(t =>
             {
                 if (t.IsFaulted) _error = t.Exception.GetBaseException().Message;
                 done = true;
@@ -43,6 +49,18 @@ namespace UnityEngine
                 foreach (var h in r.Content.Headers) headers[h.Key] = string.Join(", ", h.Value);
                 _bytes = await r.Content.ReadAsByteArrayAsync();
                 if (!r.IsSuccessStatusCode) _error = (int)r.StatusCode + " " + r.ReasonPhrase;
+            }
+        }
+
+        // The host runs frames faster than real time; a fetch in flight holds the frame loop back
+        // until it has had as much real time as game time has passed since it started, as on a device.
+        internal static void Pace(double now)
+        {
+            foreach (WWW w in inFlight.ToArray())
+            {
+                double ahead = now - w.startedAt - w.watch.Elapsed.TotalSeconds;
+                if (!w.done && ahead > 0) w.fetch.Wait(TimeSpan.FromSeconds(ahead));
+                if (w.done) inFlight.Remove(w);
             }
         }
 

@@ -323,7 +323,7 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name, AsyncOperation op)
         {
-            if (!scenes.ContainsKey(name)) { NoScene(name); return; }
+            if (name == null || !scenes.ContainsKey(name)) { NoScene(name); return; }
             pendingLoad = name;
             pendingOp = op;
         }
@@ -365,6 +365,7 @@ namespace UnityEngine
             time += dt;
             realTime += Frame;
             deltaTime = (float)dt;
+            WWW.Pace(realTime);
             RunStarts();
             while (fixedTime + FixedStep <= time + 1e-9)
             {
@@ -405,7 +406,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (GameObject go in objects) Kill(go);
+            // Scene objects go as on quitting (scripts get OnDisable); prefab templates just end.
+            foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             foreach (GameObject go in prefabs.Values) Kill(go);
             objects.Clear();
             destroyQueue.Clear();
@@ -424,6 +426,7 @@ namespace UnityEngine
             loadedLevelName = "";
             pendingLoad = null;
             pendingOp = null;
+            WWW.inFlight.Clear();
             Physics.Reset();
             Input.Reset();
         }
