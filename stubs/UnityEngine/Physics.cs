@@ -33,18 +33,12 @@ namespace UnityEngine
 
     public struct WheelFrictionCurve
     {
-        public float extremumSlip { get; set; }
-        public float extremumValue { get; set; }
-        public float asymptoteSlip { get; set; }
-        public float asymptoteValue { get; set; }
         public float stiffness { get; set; }
     }
 
     public struct WheelHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public Vector3 force { get; set; }
         public float forwardSlip { get; set; }
         public float sidewaysSlip { get; set; }
     }
