@@ -1,0 +1,254 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+    static string Scene => Application.loadedLevelName;
+    static string Text(string name) => ((TextMesh)Scenes.Find(name).GetComponent(typeof(TextMesh))).text;
+    static bool Active(string name) => Scenes.Find(name).activeInHierarchy;
+    static Vector3 Pos(string name) => Scenes.Find(name).transform.position;
+
+    static void Tap(string name, float wait = 0.8f)
+    {
+        Assert.True(Play.Tap(name), name);
+        Play.Wait(wait);
+    }
+
+    static void AssertSavedCash(int cash) => Assert.Equal(cash, ES2.Load<int>("CashB"));
+
+    // Job 1: the logo fades in, then Home loads through AutoFade once its fade has run.
+    [Fact]
+    public void Logo_FadesInThenLoadsHome()
+    {
+        Fresh.World("Logo");
+        Material logo = ((MeshRenderer)Scenes.Find("Logo").GetComponent(typeof(MeshRenderer))).material;
+        Host.Step();
+        Assert.Equal(0f, logo.color.a);
+        Play.Wait(7.1f);
+        Assert.NotNull(GameObject.Find("AutoFade"));
+        Play.Wait(1.4f);
+        Assert.True(logo.color.a >= 1f);
+        Assert.Equal("Logo", Scene);
+        Play.Wait(0.2f);
+        Assert.Equal("Home", Scene);
+    }
+
+    // Job 2: Home slides its art back into place, shows StartTXT after the last tween; its buttons reach their actions.
+    [Fact]
+    public void Home_SlidesInShowsStartTextAndButtonsAct()
+    {
+        Fresh.World("Home");
+        string[] moved = { "Black", "meuf", "Steack", "Logo", "T_0016_BT_Play" };
+        Vector3[] start = moved.Select(Pos).ToArray();
+        Play.Wait(1.9f);
+        Assert.False(Active("StartTXT"));
+        Play.Wait(0.2f);
+        Assert.True(Active("StartTXT"));
+        for (int i = 0; i < 5; i++)
+            Assert.Equal(start[i] + (i < 3 ? new Vector3(0f, 15f, 0f) : new Vector3(-10f, 0f, 0f)), Pos(moved[i]));
+        Tap("BtSponsor");
+        Tap("BtRate");
+        Assert.Contains("Ouverture page sponsor", Host.Log);
+        Assert.Contains("OpenURL: market://details?id=com.example.driftracing", Host.Log);
+        Tap("T_0016_BT_Play", 1f);
+        Assert.Equal("selectCar", Scene);
+    }
+
+    // Job 3: LoadLevel("loading") reaches the "Loading" scene, which opens GameManager.levelToLoad once.
+    [Fact]
+    public void Loading_OpensLevelToLoad()
+    {
+        Fresh.World();
+        GameManager.levelToLoad = "SelectPowerUp";
+        Application.LoadLevel("loading");
+        Host.Step();
+        Assert.Equal("Loading", Scene);
+        Play.Wait(0.1f);
+        Assert.Equal("SelectPowerUp", Scene);
+        GameObject manager = GameObject.Find("PowerUpManager");
+        Play.Wait(3f);
+        Assert.True(manager);
+    }
+
+    // Job 4: the garage browses, shows, buys (saved), refuses a car too dear, opens the buy-more panel, picks a car and goes home.
+    [Fact]
+    public void Garage_BrowsesBuysAndPicksCar()
+    {
+        Fresh.World("selectCar");
+        Host.Step();
+        Assert.Equal(("Red Devil", "6000 $", "85000 T$"), (Text("tName"), Text("tPrice"), Text("PlayerCash")));
+        Assert.True(Active("Lock"));
+        Tap("BtShop");
+        Assert.Equal(("79000 T$", false, true), (Text("PlayerCash"), Active("Lock"), Active("BtBuy")));
+        AssertSavedCash(79000);
+        Assert.Equal("0", ES2.LoadArray<string>("LocksB")[0]);
+        Tap("T_0016_BT_Play");
+        Assert.Equal(("Blue Horse", "15 000 $"), (Text("tName"), Text("tPrice")));
+        GameManager.PlayersCASH = 14999;
+        Tap("BtShop");
+        Assert.Equal(("14999 T$", true), (Text("PlayerCash"), Active("Lock")));
+        float y = Pos("MoreDolls").y;
+        Tap("btmoredolls", 1.1f);
+        Assert.Equal((y + 7f, false), (Pos("MoreDolls").y, Active("btmoredolls")));
+        Tap("BtCancelBuy");
+        Assert.Equal((y, true), (Pos("MoreDolls").y, Active("btmoredolls")));
+        Tap("BtHome");
+        Assert.Equal("Home", Scene);
+        Host.LoadScene("selectCar");
+        Tap("BtBuy");
+        Assert.Equal(("SelectScene", "CAR1"), (Scene, GameManager.SelectedCar));
+    }
+
+    // Job 5: track select buys a track and picks it, opening power-ups with SelectedRace set.
+    [Fact]
+    public void TrackSelect_BuysAndPicksTrack()
+    {
+        Fresh.World("SelectScene");
+        Tap("T_0016_BT_Play");
+        Assert.Equal("Level 2", Text("tName"));
+        Tap("BtShop");
+        Assert.Equal(("75000 T$", "0"), (Text("PlayerCash"), GameManager.TrackLock[1]));
+        Tap("BtBuy");
+        Assert.Equal(("SelectPowerUp", "Race2"), (Scene, GameManager.SelectedRace));
+    }
+
+    // Job 6: power-ups toggle against cash (saved), are refused while the buy-more panel is open, then play and home.
+    [Fact]
+    public void PowerUps_ToggleAgainstCashThenPlay()
+    {
+        Fresh.World("SelectPowerUp");
+        Tap("ItemA");
+        Tap("ItemB");
+        Tap("ItemC");
+        Assert.Equal("Your cash:82900 $", Text("PlayerCash"));
+        AssertSavedCash(82900);
+        Tap("ItemA");
+        Assert.Equal((83400, false, true), (GameManager.PlayersCASH, Active("itemAOk"), Active("itemBOk")));
+        AssertSavedCash(83400);
+        Tap("btmoredolls");
+        Tap("ItemB");
+        Assert.Equal((83400, true), (GameManager.PlayersCASH, GameManager.BonusB));
+        Tap("BtCancelBuy");
+        Tap("BtHome");
+        Assert.Equal("Home", Scene);
+        Host.LoadScene("SelectPowerUp");
+        GameManager.SelectedRace = "Race3";
+        Tap("BtPlay");
+        Assert.Equal("Race3", Scene);
+    }
+
+    // Job 14: a click, a hinted key and the Horizontal axis fire the button; pads and fonts fit the screen.
+    [Fact]
+    public void ScreenButtons_ClickKeyAxisAndLayout()
+    {
+        Fresh.World("selectCar");
+        Host.Step();
+        Assert.Equal("D", ((TextMesh)Scenes.Find("Bt_D(Clone)").GetComponent(typeof(TextMesh))).text);
+        Play.Key("D");
+        Play.Wait(0.8f);
+        Assert.Equal("Blue Horse", Text("tName"));
+        Play.Axis("Horizontal", -1f, 0.1f);
+        Play.Wait(0.8f);
+        Assert.Equal("Red Devil", Text("tName"));
+        Tap("T_0016_BT_Play");
+        Assert.Equal("Blue Horse", Text("tName"));
+        Host.LoadScene("Race1");
+        Host.Step();
+        Assert.Equal(new Rect(-106f, -90f, 213f, 213f), ((GUITexture)Scenes.Find("AccelBt").GetComponent(typeof(GUITexture))).pixelInset);
+        Assert.Equal(42, ((GUIText)Scenes.Find("AirTimeText").GetComponent(typeof(GUIText))).fontSize);
+    }
+
+    // Job 15: saved cash and locks come back in a new run through GameManager.Start/LoadData.
+    [Fact]
+    public void Progress_SavedThenRestoredInNewRun()
+    {
+        Fresh.World("selectCar");
+        GameManager.PlayersCASH = 1234;
+        GameManager.CarLock[2] = "0";
+        GameManager.TrackLock[1] = "0";
+        GameManager.saveProgress();
+        string data = Host.DataPath;
+        Fresh.World();
+        Host.DataPath = data;
+        Host.LoadScene("selectCar");
+        Host.Step();
+        Assert.Equal(("1234 T$", "0", "0"), (Text("PlayerCash"), GameManager.CarLock[2], GameManager.TrackLock[1]));
+    }
+
+    // Rule: the store wraps around at both ends.
+    [Fact]
+    public void Store_WrapsAroundAtBothEnds()
+    {
+        Fresh.World("selectCar");
+        Tap("T_0016_BT_back");
+        Assert.Equal("Turbo Police Devil", Text("tName"));
+        Tap("T_0016_BT_Play");
+        Assert.Equal("Red Devil", Text("tName"));
+    }
+
+    // Rule: StoreManager buys with cash equal to the price; the other version's BuyBt needs more (strict <).
+    [Fact]
+    public void CashCheck_StoreBuysAtPriceBuyBtNeedsMore()
+    {
+        Fresh.World("selectCar");
+        GameManager.PlayersCASH = 6000;
+        Tap("BtShop");
+        Assert.Equal((0, "0"), (GameManager.PlayersCASH, GameManager.CarLock[0]));
+        Fresh.World();
+        GameObject buy = null;
+        Host.RegisterScene("Podium", () =>
+        {
+            var podium = new GameObject("Podium");
+            Manager m = (Manager)podium.AddComponent(typeof(Manager));
+            m.carSpecsContainer = new GameObject("Specs");
+            m.CarNameGUIText = (TextMesh)new GameObject("Name").AddComponent(typeof(TextMesh));
+            m.CarPrixGUIText = (TextMesh)new GameObject("Price").AddComponent(typeof(TextMesh));
+            m.PlayerCASHGUIText = (GUIText)new GameObject("Cash").AddComponent(typeof(GUIText));
+            m.LockedPIC = (GUITexture)new GameObject("Locked").AddComponent(typeof(GUITexture));
+            m.RaceBT = (GUITexture)new GameObject("Race").AddComponent(typeof(GUITexture));
+            buy = new GameObject("Buy");
+            buy.transform.position = new Vector3(0.5f, 0.5f, 0f);
+            buy.transform.localScale = Vector3.zero;
+            m.BuyBT = (GUITexture)buy.AddComponent(typeof(GUITexture));
+            m.BuyBT.pixelInset = new Rect(-50f, -50f, 100f, 100f);
+            buy.AddComponent(typeof(BuyBt));
+        });
+        Host.LoadScene("Podium");
+        GameManager.PlayersCASH = 6000;
+        Host.Step();
+        Play.Tap("Buy");
+        Assert.Equal((6000, "1"), (GameManager.PlayersCASH, GameManager.CarLock[0]));
+        GameManager.PlayersCASH = 6001;
+        Play.Tap("Buy");
+        Assert.Equal((1, "0", false), (GameManager.PlayersCASH, GameManager.CarLock[0], buy.activeSelf));
+    }
+
+    // Rule: a power-up is refused without enough cash, yet its refund needs none.
+    [Fact]
+    public void PowerUps_RefusedWithoutCashRefundedAnyway()
+    {
+        Fresh.World("SelectPowerUp");
+        Host.Step();
+        GameManager.PlayersCASH = 0;
+        GameManager.BonusA = true;
+        Tap("ItemA");
+        Tap("ItemB");
+        Assert.Equal((500, false, false), (GameManager.PlayersCASH, GameManager.BonusA, GameManager.BonusB));
+    }
+
+    // Rule: AutoFade loads only after its fade-out and removes itself after the fade-in.
+    [Fact]
+    public void AutoFade_LoadsAfterFadeOutAndLeavesAfterFadeIn()
+    {
+        Fresh.World();
+        AutoFade.LoadLevel("Home", 1f, 0.5f, Color.black);
+        Play.Wait(0.96f);
+        Assert.Equal("", Scene);
+        Play.Wait(0.1f);
+        Assert.Equal("Home", Scene);
+        Assert.NotNull(GameObject.Find("AutoFade"));
+        Play.Wait(0.5f);
+        Assert.Null(GameObject.Find("AutoFade"));
+    }
+}
