@@ -23,6 +23,7 @@ namespace UnityEngine
         {
             World.Reset();
             OpenIABEventManager.Reset();
+            Social.Reset();
             Log.Clear();
             ScreenWidth = 1280;
             ScreenHeight = 720;

@@ -22,13 +22,21 @@ namespace UnityEngine
 
         class LocalPlatform : ISocialPlatform { }
 
-        static readonly ILocalUser user = new LocalUser();
+        static ILocalUser user = new LocalUser();
 
         // Every score reported, for tests to read.
         public static readonly List<(long score, string board)> ReportedScores = new List<(long, string)>();
 
         public static ILocalUser localUser { get { return user; } }
         public static ISocialPlatform Active { get; set; } = new LocalPlatform();
+
+        // A fresh world (Host.Reset) starts signed out, with no platform activated and no scores.
+        internal static void Reset()
+        {
+            user = new LocalUser();
+            Active = new LocalPlatform();
+            ReportedScores.Clear();
+        }
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {

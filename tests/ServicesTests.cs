@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+public class ServicesTests : IDisposable
+{
+    sealed class Proxy : IWebProxy
+    {
+        public static Uri Target;
+        public ICredentials Credentials { get; set; }
+        public Uri GetProxy(Uri u) => Target;
+        public bool IsBypassed(Uri u) => Target == null;
+    }
+
+    [ModuleInitializer]
+    internal static void UseProxy() => HttpClient.DefaultProxy = new Proxy();
+
+    TcpListener server;
+    readonly List<string> asked = new List<string>();
+
+    void Serve(params string[] answers)
+    {
+        server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        Proxy.Target = new Uri("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+        TcpListener l = server;
+        Task.Run(async () =>
+        {
+            while (true)
+            {
+                TcpClient c;
+                try { c = await l.AcceptTcpClientAsync(); } catch (Exception) { return; }
+                try
+                {
+                    NetworkStream s = c.GetStream();
+                    var r = new StreamReader(s);
+                    Uri u = new Uri(r.ReadLine().Split(' ')[1]);
+                    while (r.ReadLine() is string h && h != "") { }
+                    lock (asked) asked.Add(u.PathAndQuery);
+                    int i = Array.IndexOf(answers, u.AbsolutePath);
+                    byte[] b = Encoding.UTF8.GetBytes(i >= 0 && i % 2 == 0 ? answers[i + 1] : "ok");
+                    s.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + b.Length + "\r\nConnection: close\r\n\r\n"));
+                    s.Write(b);
+                }
+                catch (Exception) { }
+                c.Dispose();
+            }
+        });
+    }
+
+    public void Dispose()
+    {
+        Proxy.Target = null;
+        server?.Stop();
+    }
+
+    static GameServicesLib Gs => GameServicesLib.instance;
+    static bool Logged(string s) => Host.Log.Any(l => l.Contains(s));
+
+    static GameServicesLib Home()
+    {
+        Fresh.World("Home");
+        Play.Wait(2.5f);
+        return Gs;
+    }
+
+    // Job 16: through the server the check finds the network and signs in; leaderboard shown, score reaches Social.
+    [Fact]
+    public void Home_ConnectionCheckSignsInAndLeaderboardReachesSocial()
+    {
+        Serve();
+        Assert.True(Home().HasNetworkConnection);
+        Assert.True(Social.localUser.authenticated);
+        Play.Tap("BtRank");
+        Play.Wait(0.5f);
+        Assert.True(Logged("leaderboard UI shown: LEADERBOARD_ID_PLACEHOLDER"));
+        Gs.SendMessage("submitScore", "board/4200");
+        Assert.Contains((4200L, "board"), Social.ReportedScores);
+    }
+
+    // Without the server: no connection, InitAll skipped, no sign-in; an offline score rechecks and finds the server back.
+    [Fact]
+    public void Home_WithoutServerNothingRunsUntilRecheck()
+    {
+        GameServicesLib gs = Home();
+        Play.Tap("BtRank");
+        Play.Wait(0.5f);
+        Assert.False(gs.HasNetworkConnection || gs.supersonicVideoInit || Social.localUser.authenticated);
+        Serve();
+        gs.SendMessage("submitScore", "board/4200");
+        Play.Wait(2.5f);
+        Assert.True(gs.HasNetworkConnection && Social.localUser.authenticated);
+    }
+
+    // Job 16 personal ads: an 8-field answer sets the promo config; a short one falls back to the defaults.
+    [Fact]
+    public void Home_PersonalAdsConfigParsedOrDefaulted()
+    {
+        GameServicesLib gs = Ads("0###market://promo###pic.example/p.png###admob###1###2.5###5###1");
+        Assert.Equal(("market://promo", "admob", 5, 5), (gs.AutoPromoMarketUrl, gs.CurrentAdNetwork, gs.Frequence, GameManager.frequencePub));
+        Dispose();
+        gs = Ads("0###market://promo");
+        Assert.Equal(("def", "defnet", 3), (gs.AutoPromoMarketUrl, gs.CurrentAdNetwork, GameManager.frequencePub));
+    }
+
+    GameServicesLib Ads(string answer)
+    {
+        Serve("/adz/_call.php", answer);
+        Fresh.World("Home");
+        Gs.enablePersonalAds = true;
+        Gs.defaultMarketUrl = "def";
+        Gs.defaultAdNetwork = "defnet";
+        Play.Wait(3f);
+        return Gs;
+    }
+
+    // Job 16 packs and video: the stand-ins answer unpaid and no video; only a paid pack or a credit adds 10000 each.
+    [Fact]
+    public void Garage_PackAndVideoAddCashOnlyWhenPaid()
+    {
+        Serve();
+        Fresh.World("selectCar");
+        Play.Wait(2.5f);
+        Play.Tap("btmoredolls");
+        Play.Wait(1f);
+        Play.Tap("BtPackA");
+        Play.Tap("BtVideo");
+        Play.Wait(0.5f);
+        Assert.True(Logged("purchaseFailedEvent") && Logged("RVShowFail"));
+        Assert.Equal(85000, GameManager.PlayersCASH);
+        OpenIABEventManager.RaisePurchaseSucceeded("packa");
+        SupersonicEvents.RaiseAdCredited(1);
+        Play.Wait(0.1f);
+        Assert.Equal("105000 T$", Scenes.Find("PlayerCash").GetComponent<TextMesh>().text);
+    }
+
+    // Job 16 analytics: opening the buy-more panel logs the page to the analytics server.
+    [Fact]
+    public void Garage_BuyMoreLogsAnalyticsPage()
+    {
+        Serve();
+        Fresh.World("selectCar");
+        Gs.enableGoogleAnalytics = true;
+        Play.Tap("btmoredolls");
+        Play.Wait(0.5f);
+        lock (asked) Assert.Contains(asked, a => a.StartsWith("/collect?") && a.Contains("cd=BuyMoreClick"));
+    }
+
+    // Job 16 screenshot: key U captures it for the wall; Facebook and native share post a screenshot.
+    [Fact]
+    public void Home_ScreenshotToWallFacebookAndNativeShare()
+    {
+        Serve();
+        GameServicesLib gs = Home();
+        Play.Key("U");
+        Play.Wait(3.5f);
+        gs.gameObject.SendMessage("LoadImageOnWall");
+        Play.Wait(0.5f);
+        Assert.NotNull(Scenes.Find("planeImage").renderer.material.mainTexture);
+        gs.SendMessage("PostToFacebook", "Drift!");
+        Play.Wait(0.2f);
+        Assert.True(Logged("POST me/photos: image=screenshot.png"));
+        Host.Platform = RuntimePlatform.Android;
+        gs.SendMessage("PostWithNativeShare", "Drift!");
+        Play.Wait(0.2f);
+        Assert.True(Logged("startActivity"));
+    }
+
+    // Job 16 rate: the rate button opens the store page.
+    [Fact]
+    public void Home_RateOpensStorePage()
+    {
+        Home();
+        Play.Tap("BtRate");
+        Play.Wait(0.5f);
+        Assert.Contains("OpenURL: market://details?id=com.example.driftracing", Host.Log);
+    }
+}
