@@ -46,9 +46,6 @@ namespace UnityEngine
         public static float deltaTime => World.deltaTime;
         public static float time => (float)World.time;
         public static float timeScale { get => World.timeScale; set => World.timeScale = Math.Max(0f, value); }
-        public static float fixedDeltaTime => (float)World.FixedStep;
-        public static float realtimeSinceStartup => (float)World.realTime;
-        public static int frameCount => World.frame;
     }
 
     public static class Screen
