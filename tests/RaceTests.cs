@@ -194,7 +194,7 @@ public class RaceTests
         Assert.Contains(forces, f => f.position == w[1].collider.transform.position && Mathf.Approximately(f.force.y, -3000f));
     }
 
-    // Job 9: an air zone switches to the stunt camera, slows time, shows Stunt1, adds points; leaving restores.
+    // Job 9: an air zone switches to the stunt camera, slows time (the banner waits scaled time), adds points; leaving restores.
     [Fact]
     public void Stunt_AirZoneSlowsTimeAndSwapsCamera()
     {
@@ -207,11 +207,15 @@ public class RaceTests
         Assert.Equal(0.4f, Time.timeScale, 3);
         Assert.True(Active("Stunt1"));
         Assert.True(l.stuntPoints > 0f);
+        Play.Wait(3f);
+        Assert.True(Active("Stunt1"));
         Car.transform.position = air + V(0f, 0f, 20f);
         Play.Wait(0.1f);
         Assert.True(Active("Main Camera"));
         Assert.False(Active("StunCam"));
         Assert.Equal(1f, Time.timeScale);
+        Play.Wait(1.5f);
+        Assert.False(Active("Stunt1"));
     }
 
     // Job 10 (and the nearest point): the flip button, leaving the map and lying on the roof put the car on the nearest replace point.
