@@ -70,7 +70,6 @@ namespace UnityEngine
     {
         public Vector3 velocity { get; set; }
         public Vector3 centerOfMass { get; set; }
-        public float mass { get; set; } = 1f;
         [NonSerialized] public readonly List<(Vector3 force, Vector3 position)> addedForces = new List<(Vector3, Vector3)>();
 
         public void AddForceAtPosition(Vector3 force, Vector3 position) => addedForces.Add((force, position));
@@ -95,7 +94,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -128,7 +126,7 @@ namespace UnityEngine
                 if (!Slab(origin, d, min, max, out float t, out Vector3 n) || t > distance) continue;
                 distance = t;
                 found = true;
-                hitInfo = new RaycastHit { collider = c, point = origin + d * t, normal = n, distance = t };
+                hitInfo = new RaycastHit { collider = c, point = origin + d * t, normal = n };
             }
             return found;
         }
