@@ -2,7 +2,6 @@
 // the game's log lines as they come and turns commands read from stdin into frames and input.
 using System;
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 
 public static class Program
@@ -14,8 +13,6 @@ public static class Program
         Host.LoadScene(args.Length > 0 ? args[0] : "Logo");
         string line;
         while ((line = Console.ReadLine()) != null && Play.Command(line)) { }
-        // Each run saves into its own fresh folder (Host.DataPath), removed at the end.
-        try { Directory.Delete(Host.DataPath, true); } catch (IOException) { }
     }
 }
 

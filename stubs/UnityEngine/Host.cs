@@ -15,7 +15,9 @@ namespace UnityEngine
         public static int ScreenHeight { get; set; } = 720;
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.WindowsPlayer;
         public static Vector3 Acceleration { get => Input.acceleration; set => Input.acceleration = value; }
-        public static string DataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-stand-in-" + Environment.ProcessId);
+        // Application.persistentDataPath: one folder for the game that outlives every run, as on a device.
+        public static string DataPath { get; set; } =
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "drift-racing");
 
         // A fresh world: no objects, scenes or prefabs; time 0; input and log cleared; default screen and platform.
         // DataPath is kept.
