@@ -122,11 +122,13 @@ public static class Scenes
         if (!ui) return null;
         Sound("SonClick");
         Make("UiCamera", null, V(0f, UiY), typeof(Camera), typeof(FogLayer));
-        // Services that stay local here; analytics and personal ads (real fetches) stay off.
+        // Every service on; personal ads and analytics are real fetches (through http_proxy). The first
+        // scene's services object is the one kept (MonoSingleton); its sound is its child.
         GameServicesLib gs = Add<GameServicesLib>(Make("GameServicesLib"));
         gs.enableGameServices = gs.enableInApp = gs.enableAdMob = gs.enableFacebook = gs.enableSupersonicads = true;
+        gs.enablePersonalAds = gs.enableGoogleAnalytics = true;
         gs.RateGameUrl = "market://details?id=com.example.driftracing";
-        gs.pictureSound = Sound("PictureSound");
+        gs.pictureSound = Sound("PictureSound", gs.transform);
         Make("ScreenshotCam", null, V(0f, UiY), typeof(Camera));
         Make("planeImage", null, default, typeof(MeshRenderer));
         Text("NoMoreOffersText", null, default, "No more offers").gameObject.AddComponent(typeof(MeshRenderer));

@@ -63,6 +63,14 @@ public class ServicesTests : IDisposable
         server?.Stop();
     }
 
+    // Runs frames until the server has seen a request that fits, for at most five seconds (fetches pace the frames).
+    bool Asked(Func<string, bool> fits)
+    {
+        for (int n = 0; n < 250; n++, Host.Step())
+            lock (asked) if (asked.Any(fits)) return true;
+        return false;
+    }
+
     static GameServicesLib Gs => GameServicesLib.instance;
     static bool Logged(string s) => Host.Log.Any(l => l.Contains(s));
 
@@ -149,10 +157,26 @@ public class ServicesTests : IDisposable
     {
         Serve();
         Fresh.World("selectCar");
-        Gs.enableGoogleAnalytics = true;
         Play.Tap("btmoredolls");
-        Play.Wait(0.5f);
-        lock (asked) Assert.Contains(asked, a => a.StartsWith("/collect?") && a.Contains("cd=BuyMoreClick"));
+        Assert.True(Asked(a => a.StartsWith("/collect?") && a.Contains("cd=BuyMoreClick")));
+    }
+
+    // Job 16: the first services object outlives the loads: Home -> Play -> selectCar keeps it alone (with its
+    // sound), it logs the new scene through OnLevelWasLoaded, and a paid pack reaches one handler.
+    [Fact]
+    public void Services_OneObjectKeptAcrossScenes()
+    {
+        Serve();
+        GameServicesLib home = Home();
+        Play.Tap("T_0016_BT_Play");
+        Play.Wait(4f);
+        Assert.Equal("selectCar", Application.loadedLevelName);
+        Assert.Same(home, Gs);
+        Assert.Same(home.gameObject, GameObject.Find("GameServicesLib"));
+        Assert.True(home.pictureSound);
+        Assert.True(Asked(a => a.StartsWith("/collect?") && a.Contains("cd=selectCar")));
+        OpenIABEventManager.RaisePurchaseSucceeded("packa");
+        Assert.Equal(95000, GameManager.PlayersCASH);
     }
 
     // Job 16 screenshot: key U captures it for the wall; Facebook and native share post a screenshot.

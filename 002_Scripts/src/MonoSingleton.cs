@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Base for scripts that live once: on Awake the object becomes the instance and Init runs, which
-/// is the subclass's entry point.
+/// Base for scripts that live once: the first object becomes the instance, is kept across scene
+/// loads and runs Init, which is the subclass's entry point. A later object of the same type (the
+/// next scene's own) goes away without running Init.
 /// </summary>
 public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 {
@@ -10,7 +11,13 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 
     void Awake()
     {
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = (T)this;
+        DontDestroyOnLoad(gameObject);
         instance.Init();
     }
 
