@@ -275,7 +275,7 @@ public static class Scenes
         Sound("ExplosionSound");
         Sound("Music");
         Sound("EndMusic");
-        Make("AdManager");
+        Make("AdManager", null, default, typeof(AdManager));
 
         // Cameras.
         GameObject main = Make("Main Camera", null, V(0f, 5f, -10f), typeof(Camera), typeof(AudioListener), typeof(cameraController));

@@ -179,6 +179,38 @@ public class ServicesTests : IDisposable
         Assert.Equal(95000, GameManager.PlayersCASH);
     }
 
+    // Job 16 interstitial: with a fetched frequence of 2 the second race left shows the ad; with no config none shows.
+    [Fact]
+    public void Race_LeavingShowsInterstitialEveryFrequenceGames()
+    {
+        Serve("/adz/_call.php", "0###market://promo###pic.example/p.png###admob###1###2.5###2###1");
+        LeaveTwoRaces(true);
+        Assert.Single(Host.Log, l => l == "Interstitial shown");
+        LeaveTwoRaces(false);
+        Assert.Equal(2, GameManager.NombreDePartie);
+        Assert.DoesNotContain(Host.Log, l => l == "Interstitial shown" || l.Contains("Exception"));
+    }
+
+    // Race1 on Android, services connected (with or without the personal-ads config); from the pause screen's
+    // touch buttons GoGarage, then RestartLevel.
+    static void LeaveTwoRaces(bool config)
+    {
+        Fresh.World("Race1");
+        Host.Platform = RuntimePlatform.Android;
+        Gs.enablePersonalAds = config;
+        Play.Wait(5f);
+        Play.Touch("BtPause");
+        Play.Wait(0.5f);
+        Play.Touch("BtGarage");
+        Play.Wait(1f);
+        Host.LoadScene("Race1");
+        Play.Wait(5f);
+        Play.Touch("BtPause");
+        Play.Wait(0.5f);
+        Play.Touch("BtRestart");
+        Play.Wait(1f);
+    }
+
     // Job 16 screenshot: key U captures it for the wall; Facebook and native share post a screenshot.
     [Fact]
     public void Home_ScreenshotToWallFacebookAndNativeShare()
