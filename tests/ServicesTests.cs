@@ -124,7 +124,6 @@ public class ServicesTests : IDisposable
     {
         Serve("/adz/_call.php", answer);
         Fresh.World("Home");
-        Gs.enablePersonalAds = true;
         Gs.defaultMarketUrl = "def";
         Gs.defaultAdNetwork = "defnet";
         Play.Wait(3f);
