@@ -130,6 +130,8 @@ public class MenuTests
         Tap("ItemB");
         Assert.Equal((83400, true), (GameManager.PlayersCASH, GameManager.BonusB));
         Tap("BtCancelBuy");
+        Tap("ItemB");
+        AssertSavedCash(84200);
         Tap("BtHome");
         Assert.Equal("Home", Scene);
         Host.LoadScene("SelectPowerUp");
@@ -195,8 +197,21 @@ public class MenuTests
         GameManager.PlayersCASH = 6000;
         Tap("BtShop");
         Assert.Equal((0, "0"), (GameManager.PlayersCASH, GameManager.CarLock[0]));
+        Manager m = Podium();
+        GameObject buy = m.BuyBT.gameObject;
+        GameManager.PlayersCASH = 6000;
+        Host.Step();
+        Play.Tap("Buy");
+        Assert.Equal((6000, "1"), (GameManager.PlayersCASH, GameManager.CarLock[0]));
+        GameManager.PlayersCASH = 6001;
+        Play.Tap("Buy");
+        Assert.Equal((1, "0", false), (GameManager.PlayersCASH, GameManager.CarLock[0], buy.activeSelf));
+    }
+
+    // The other garage version: a podium (Manager) with its Buy button (BuyBt) and arrows (SwithCarBt).
+    static Manager Podium()
+    {
         Fresh.World();
-        GameObject buy = null;
         Host.RegisterScene("Podium", () =>
         {
             var podium = new GameObject("Podium");
@@ -207,21 +222,72 @@ public class MenuTests
             m.PlayerCASHGUIText = (GUIText)new GameObject("Cash").AddComponent(typeof(GUIText));
             m.LockedPIC = (GUITexture)new GameObject("Locked").AddComponent(typeof(GUITexture));
             m.RaceBT = (GUITexture)new GameObject("Race").AddComponent(typeof(GUITexture));
-            buy = new GameObject("Buy");
-            buy.transform.position = new Vector3(0.5f, 0.5f, 0f);
-            buy.transform.localScale = Vector3.zero;
-            m.BuyBT = (GUITexture)buy.AddComponent(typeof(GUITexture));
-            m.BuyBT.pixelInset = new Rect(-50f, -50f, 100f, 100f);
+            GameObject buy = RaceTests.Pad("Buy", 0.5f);
+            m.BuyBT = (GUITexture)buy.GetComponent(typeof(GUITexture));
             buy.AddComponent(typeof(BuyBt));
+            var menu = new GameObject("Menu");
+            GUITexture[] arrows = { RaceTests.Pad("Left", 0.2f).guiTexture, RaceTests.Pad("Right", 0.8f).guiTexture };
+            foreach (GUITexture a in arrows)
+            {
+                SwithCarBt s = (SwithCarBt)a.gameObject.AddComponent(typeof(SwithCarBt));
+                (s.podium, s.Menu, s.leftBT, s.rightBT, s.theManager) = (podium.transform, menu, arrows[0], arrows[1], m);
+            }
         });
         Host.LoadScene("Podium");
-        GameManager.PlayersCASH = 6000;
+        return (Manager)GameObject.Find("Podium").GetComponent(typeof(Manager));
+    }
+
+    // Job 4, other versions: a held arrow touch steps one car, a press while the podium turns is ignored (the
+    // card follows the podium), a tap that also comes as a mouse click on Android buys once; StoreManager1
+    // names every entry.
+    [Fact]
+    public void OldGarage_ArrowsStepOnceOneTapBuysOnceLabelsFollow()
+    {
+        Manager m = Podium();
         Host.Step();
-        Play.Tap("Buy");
-        Assert.Equal((6000, "1"), (GameManager.PlayersCASH, GameManager.CarLock[0]));
-        GameManager.PlayersCASH = 6001;
-        Play.Tap("Buy");
-        Assert.Equal((1, "0", false), (GameManager.PlayersCASH, GameManager.CarLock[0], buy.activeSelf));
+        Play.Touch("Right", 1.5f);
+        Assert.Equal(2, m.VoitureActuel);
+        Play.Tap("Right");
+        Play.Tap("Right");
+        Play.Wait(1.2f);
+        Assert.Equal((3, -40f, "Orange Devil"), (m.VoitureActuel, m.transform.position.x, m.CarNameGUIText.text));
+        Host.Platform = RuntimePlatform.Android;
+        Vector3 p = Play.ScreenPoint(GameObject.Find("Buy")).Value;
+        Host.Touch(p, TouchPhase.Began);
+        Host.SetMouse(p, true);
+        Host.Step();
+        Host.SetMouse(p, false);
+        Host.Step();
+        Assert.Equal(65000, GameManager.PlayersCASH);
+        Fresh.World("selectCar");
+        GameManager.CarLock[1] = "0";
+        GameObject old = new GameObject("StoreManager1");
+        old.AddComponent(typeof(StoreManager1));
+        Host.Step();
+        old.SendMessage("GoRight");
+        Play.Wait(1.1f);
+        Assert.Equal(("Blue Horse", "15 000 $"), (Text("tName"), Text("tPrice")));
+    }
+
+    // Job 2, other version: a mouse held on LoadSceneBT starts one load, with one click sound.
+    [Fact]
+    public void LoadSceneBT_HeldMouseLoadsOnce()
+    {
+        Fresh.World();
+        AudioSource click = null;
+        Host.RegisterScene("Old", () =>
+        {
+            LoadSceneBT b = (LoadSceneBT)RaceTests.Pad("Go", 0.5f).AddComponent(typeof(LoadSceneBT));
+            b.SceneToLoad = "selectCar";
+            click = b.ClickSound = (AudioSource)new GameObject("Click").AddComponent(typeof(AudioSource));
+        });
+        Host.LoadScene("Old");
+        Host.SetMouse(Play.ScreenPoint(GameObject.Find("Go")).Value, true);
+        Play.Wait(0.4f);
+        Host.SetMouse(Vector3.zero, false);
+        Assert.Equal(1, click.playCount);
+        Play.Wait(0.5f);
+        Assert.Equal("selectCar", Scene);
     }
 
     // Rule: a power-up is refused without enough cash, yet its refund needs none.

@@ -278,16 +278,19 @@ public class RaceTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // gaps F: GoHome from a paused race unpauses, so Home runs.
+    // gaps F: GoHome or GoGarage from a paused race unpauses, so Home or the garage runs.
     [Fact]
-    public void Pause_GoHomeWhilePausedLeavesTimeRunning()
+    public void Pause_GoHomeOrGarageWhilePausedLeavesTimeRunning()
     {
-        Race();
-        Tap("BtPause");
-        Scenes.Find("LevelManager").SendMessage("GoHome");
-        Play.Wait(0.1f);
-        Assert.Equal("Home", Application.loadedLevelName);
-        Assert.Equal(1f, Time.timeScale);
+        foreach ((string action, string scene) in new[] { ("GoHome", "Home"), ("GoGarage", "selectCar") })
+        {
+            Race();
+            Tap("BtPause");
+            Scenes.Find("LevelManager").SendMessage(action);
+            Play.Wait(0.1f);
+            Assert.Equal(scene, Application.loadedLevelName);
+            Assert.Equal(1f, Time.timeScale);
+        }
     }
 
     // gaps F: the other version's HomeBt touch loads Home (unpaused), RestartRaceBT's touch loads the selected race.
@@ -322,7 +325,7 @@ public class RaceTests
         Pad("RestartBtn", 0.7f).AddComponent(typeof(RestartRaceBT));
     }
 
-    static GameObject Pad(string name, float x)
+    internal static GameObject Pad(string name, float x)
     {
         var go = new GameObject(name);
         go.transform.position = V(x, 0.5f, 0f);
@@ -331,7 +334,7 @@ public class RaceTests
         return go;
     }
 
-    // Job 12 (and the falloff): a hit dents the body near the contact, more the nearer; Repair morphs it back.
+    // Job 12 (and the falloff): a hit dents the body near the contact, more the nearer; Repair morphs it back once.
     [Fact]
     public void Damage_DentsNearContactAndRepairRestores()
     {
@@ -344,11 +347,15 @@ public class RaceTests
         float near = (dent[7] - before[7]).magnitude, far = (dent[3] - before[3]).magnitude;
         Assert.True(near > far && far > 0f);
         Assert.Equal(before[0], dent[0]);
+        // Repair, and Repair again while the morph runs: the second click is ignored.
         Vector3 m = V(900f, Screen.height - 319f, 0f);
-        Host.SetMouse(m, true);
-        Host.Step();
-        Host.SetMouse(m, false);
-        Play.Wait(3f);
+        foreach (float wait in new[] { 0.6f, 3f })
+        {
+            Host.SetMouse(m, true);
+            Host.Step();
+            Host.SetMouse(m, false);
+            Play.Wait(wait);
+        }
         Vector3[] after = mesh.vertices;
         for (int i = 0; i < after.Length; i++) Assert.True((after[i] - before[i]).magnitude < 1e-4f);
     }
@@ -360,6 +367,8 @@ public class RaceTests
         Race(0.1f);
         Transform coin = Coins[0].transform;
         Quaternion r0 = coin.rotation;
+        FogSeen main = (FogSeen)Scenes.Find("Main Camera").AddComponent(typeof(FogSeen));
+        FogSeen orbit = (FogSeen)Scenes.Find("OrbitCam").AddComponent(typeof(FogSeen));
         Car.transform.position = V(0f, 0.5f, 40f);
         Play.Wait(1f);
         Assert.Equal(30f, Pos("Main Camera").z, 2);
@@ -367,13 +376,20 @@ public class RaceTests
         Assert.Equal(Car.transform.position, Pos("CarShadow"));
         Assert.True(Pos("IsoCam").z > -20f);
         Assert.NotEqual(r0, coin.rotation);
-        Assert.True(RenderSettings.fog);
+        Assert.Equal((true, false, false), (main.fog, orbit.fog, RenderSettings.fog));
         Host.LoadScene("selectCar");
         Play.Wait(2f);
         Assert.Equal(12f, Scenes.Find("car").transform.eulerAngles.y, 1);
         Vector3 d = Pos("CarCam") - Pos("car");
         Assert.Equal(5f, V(d.x, 0f, d.z).magnitude, 1);
         Assert.False(RenderSettings.fog);
+    }
+
+    // The fog state a camera renders with.
+    class FogSeen : MonoBehaviour
+    {
+        public bool fog;
+        void OnPreRender() => fog = RenderSettings.fog;
     }
 
     // Job 17: NPC wheel models sit on the ground or hang, and a slipping wheel lays a chained skid mark.

@@ -57,11 +57,11 @@ public class AirZone : MonoBehaviour
     public virtual void OnTriggerEnter(Collider other)
     {
         Debug.Log("Début de collisison " + other.name);
-        // The air-time text is shown for any collider, but hidden again only when the player
-        // leaves.
-        this.AirTimeText.gameObject.SetActive(true);
+        // The air-time text is shown only for the player in a running game, as it is hidden only
+        // when the player leaves.
         if (other.tag == "Player" && this.levelmanager.gameStarted && !this.levelmanager.canNotSlowMotion && !this.levelmanager.gamePaused)
         {
+            this.AirTimeText.gameObject.SetActive(true);
             this.switchToSlowCamera();
             Debug.Log("showStunt called in airZone");
             this.levelmanager.SendMessage("showStunt", 1);

@@ -32,8 +32,6 @@ public class BuyBt : MonoBehaviour
 		int length = touches.Length;
 		for (; num3 < length; num3++)
 		{
-			// On devices that also emulate the mouse from touch, one tap can buy twice through
-			// both paths.
 			if (((GUIElement)((Component)this).guiTexture).HitTest((Vector3)touches[num3].position))
 			{
 				if (touches[num3].phase == TouchPhase.Began)
@@ -45,6 +43,12 @@ public class BuyBt : MonoBehaviour
 					Color color2 = (((Component)this).guiTexture.color = tint2);
 				}
 			}
+		}
+		// On Android the mouse path is skipped, so a tap cannot buy twice through emulated mouse
+		// input.
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			return;
 		}
 		if (Input.GetMouseButtonDown(0))
 		{

@@ -14,16 +14,19 @@ public class FogLayer : MonoBehaviour
 {
 	public bool fogOrNot;
 
+	private bool previousFog;
+
 	public virtual void OnPreRender()
 	{
-		// The same value is written before and after rendering, so the global fog keeps fogOrNot
-		// afterwards.
+		// The fog state before this camera's render is put back afterwards, so other cameras keep
+		// their own.
+		previousFog = RenderSettings.fog;
 		RenderSettings.fog = fogOrNot;
 	}
 
 	public virtual void OnPostRender()
 	{
-		RenderSettings.fog = fogOrNot;
+		RenderSettings.fog = previousFog;
 	}
 
 	public virtual void Main()

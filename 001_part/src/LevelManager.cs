@@ -86,10 +86,10 @@ public class LevelManager : MonoBehaviour {
         var total = spawnCoinPoints.Length;
         var wanted = 39;
         var sample = RandFuncs.SampleRemove(total,wanted);
-        // Every spawn point gets a coin; the sample is not used here.
-        for(var x = 0; x < spawnCoinPoints.Length; x++)
+        // The sampled spawn points get a coin: 39 drawn at random, or every point when there are fewer.
+        for(var x = 0; x < sample.Length; x++)
         {
-         Instantiate(CoinPrefab,spawnCoinPoints[x].transform.position, spawnCoinPoints[x].transform.rotation);
+         Instantiate(CoinPrefab,spawnCoinPoints[sample[x]].transform.position, spawnCoinPoints[sample[x]].transform.rotation);
         }
         
         // The stunt banners are found here and then hidden; after they are turned off they could
@@ -135,8 +135,8 @@ public class LevelManager : MonoBehaviour {
     }
     
     public virtual void showStunt (int n) {
-        // Only Stunt1 is ever shown, whatever n is.
-        StartCoroutine(ShowAndhideAferDelay(Stunt1));
+        // n picks the banner: 2 and 3 show Stunt2 and Stunt3, any other value Stunt1.
+        StartCoroutine(ShowAndhideAferDelay(n == 3 ? Stunt3 : n == 2 ? Stunt2 : Stunt1));
     }
 
     public virtual void Start () {

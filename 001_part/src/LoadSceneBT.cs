@@ -23,8 +23,9 @@ public class LoadSceneBT : MonoBehaviour
 		col.a = (float)(1);
 		base.guiTexture.color = col;
 		
-		if (((Input.GetMouseButton(0) && guiTexture.HitTest(Input.mousePosition))))
+		if (((Input.GetMouseButton(0) && guiTexture.HitTest(Input.mousePosition))) && !clicked)
 		{
+			clicked = true;
 			float newAlpha = 0.1f;
 			var newCol = base.guiTexture.color;
 			newCol.a = newAlpha;
@@ -37,8 +38,8 @@ public class LoadSceneBT : MonoBehaviour
 		 var touches = Input.touches;
 		for (int _nbItems30 = touches.Length; i < _nbItems30; i++)
 		{
-			// The clicked flag lets a touch start the load only once, even if more touches land in
-			// later frames.
+			// The clicked flag lets a touch or click start the load only once, even if more touches
+			// land in later frames.
 			if ((((guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)) && !clicked))
 			{
 				clicked = true;

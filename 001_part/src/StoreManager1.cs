@@ -86,17 +86,16 @@ public class StoreManager1 : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A lock value of "1" means locked. Name and price are written only for locked entries, but
-	/// the cash label is always refreshed.
+	/// A lock value of "1" means locked. Name, price and the cash label are written for every entry.
 	/// </summary>
 	public void UpdateInfos()
 	{
 		if(GameManager.CurrentScene == 0)
 		{
+			tName.text 			 = "" + GameManager.CarNames[currentChoice];
+			tPrice.text 		 = "" + GameManager.CarCostHuman[currentChoice];
 			if(GameManager.CarLock[currentChoice] == "1") 
 			{
-				tName.text 			 = "" + GameManager.CarNames[currentChoice];
-				tPrice.text 		 = "" + GameManager.CarCostHuman[currentChoice];
 				btLock.gameObject.SetActive(true);
 				btShop.gameObject.SetActive(true);
 				btPlay.gameObject.SetActive(false);
@@ -110,10 +109,10 @@ public class StoreManager1 : MonoBehaviour
 		}
 		else if(GameManager.CurrentScene == 1)
 		{
+			tName.text 			 = "" + GameManager.TrackNames[currentChoice];
+			tPrice.text 		 = "" + GameManager.TrackCostHuman[currentChoice];
 			if(GameManager.TrackLock[currentChoice] == "1") 
 			{
-				tName.text 			 = "" + GameManager.TrackNames[currentChoice];
-				tPrice.text 		 = "" + GameManager.TrackCostHuman[currentChoice];
 				btLock.gameObject.SetActive(true);
 				btShop.gameObject.SetActive(true);
 				btPlay.gameObject.SetActive(false);

@@ -50,7 +50,7 @@ public class SwithCarBt : MonoBehaviour
 	public virtual void rotateTo (float destpos)
 	{
 		// canSwitch stays false until OnComplete calls switchToSelectable. Presses during the 0.25
-		// s delay and the 0.75 s tween are ignored.
+		// s delay and the 0.75 s tween are ignored, and Update leaves the index as it is.
 		if (((canSwitch)))
 		{
 			theManager.hidecurrentcarsfiche();
@@ -78,22 +78,23 @@ public class SwithCarBt : MonoBehaviour
 		var touches = Input.touches;
 		for (int _nbItems34 = touches.Length; i < _nbItems34; i++)
 		{
-			// There is no touch-phase check here, so a held touch is seen again on every frame.
-			if (this.guiTexture.HitTest(touches[i].position))
+			// Only a touch that begins steps the car, so a held touch is not seen again.
+			if (this.guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)
 			{
 				var val = 0.35f;
 				var x = guiTexture.color;
 				x.a = val;
 				guiTexture.color = x;
 				var os = this.name;
-				if ((os == "Left"))
+				// The index moves only when rotateTo takes the press, so it stays with the podium.
+				if ((os == "Left") && canSwitch)
 				{
 					theManager.VoitureActuel = theManager.VoitureActuel - 1;
 					rotateTo((float)(distanceBetween));
 				}
 				else
 				{
-					if ((os == "Right"))
+					if ((os == "Right") && canSwitch)
 					{
 						theManager.VoitureActuel = theManager.VoitureActuel + 1;
 						rotateTo((float)(-distanceBetween));
@@ -109,14 +110,14 @@ public class SwithCarBt : MonoBehaviour
 			x2.a = val2;
 			base.guiTexture.color = x2;
 			var os2 = this.name;
-			if ((os2 == "Left"))
+			if ((os2 == "Left") && canSwitch)
 			{
 				theManager.VoitureActuel = theManager.VoitureActuel - 1;
 				rotateTo((float)(distanceBetween));
 			}
 			else
 			{
-				if ((os2 == "Right"))
+				if ((os2 == "Right") && canSwitch)
 				{
 					theManager.VoitureActuel = theManager.VoitureActuel + 1;
 					rotateTo((float)(-distanceBetween));

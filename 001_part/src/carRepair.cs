@@ -18,6 +18,8 @@ public class carRepair : MonoBehaviour
 
   private int progress;
 
+  private bool repairing;
+
   private UnityScript.Lang.Array deltaMesh;
 
   public carRepair() => deltaMesh = new UnityScript.Lang.Array();
@@ -37,6 +39,7 @@ public class carRepair : MonoBehaviour
 
   public virtual System.Collections.IEnumerator setMesh()
   {
+    repairing = true;
     deltaMesh.Clear();
     int lastI = 0;
     for(int i = 0; i < meshLength; i++)
@@ -95,11 +98,13 @@ public class carRepair : MonoBehaviour
       progress++;
       yield return typeof(WaitForEndOfFrame);
     }
+    repairing = false;
   }
 
   public virtual void OnGUI()
   {
-    if(GUI.Button(new Rect(850, 310, 100, 18), "Repair"))
+    // A click while a repair still runs is ignored, so two morphs never share the deltas.
+    if(GUI.Button(new Rect(850, 310, 100, 18), "Repair") && !repairing)
     {
       StartCoroutine(setMesh());
     }
