@@ -34,7 +34,8 @@ public class MenuTests
         Assert.Equal("Home", Scene);
     }
 
-    // Job 2: Home slides its art back into place, shows StartTXT after the last tween; its buttons reach their actions.
+    // Job 2: Home slides its art back into place, shows StartTXT after the last tween (also with no rank or rate
+    // button); its buttons reach their actions.
     [Fact]
     public void Home_SlidesInShowsStartTextAndButtonsAct()
     {
@@ -53,6 +54,11 @@ public class MenuTests
         Assert.Contains("OpenURL: market://details?id=com.example.driftracing", Host.Log);
         Tap("T_0016_BT_Play", 1f);
         Assert.Equal("selectCar", Scene);
+        Host.LoadScene("Home");
+        Assets.Scripts.HomeScript home = Scenes.Find("HomeScript").GetComponent<Assets.Scripts.HomeScript>();
+        home.BtRank = home.BtRate = null;
+        Play.Wait(2.1f);
+        Assert.True(Active("StartTXT"));
     }
 
     // Job 3: LoadLevel("loading") reaches the "Loading" scene, which opens GameManager.levelToLoad once.

@@ -239,7 +239,7 @@ public class RaceTests
         Assert.Equal(V(0f, 0.5f, 120f), Car.transform.position);
     }
 
-    // Rule: the roof timer needs 2 s on the ground in one go; leaving the ground resets it.
+    // Rule: the roof timer needs 2 s on the ground in one go; leaving the ground resets it, leaving one of two does not.
     [Fact]
     public void Reset_RoofTimerRestartsWhenLeavingGround()
     {
@@ -252,6 +252,15 @@ public class RaceTests
         Play.Wait(1.5f);
         Assert.Equal(V(0f, 0.2f, 100f), Car.transform.position);
         Play.Wait(0.7f);
+        Assert.Equal(V(0f, 0.5f, 120f), Car.transform.position);
+        GameObject cour = new GameObject("SolCour");
+        cour.AddComponent(typeof(Collider));
+        cour.transform.position = V(0f, -0.5f, 100f);
+        cour.transform.localScale = V(10f, 1f, 10f);
+        Upside(0.2f, 100f);
+        Play.Wait(1f);
+        cour.transform.position = V(0f, -0.5f, 200f);
+        Play.Wait(1.2f);
         Assert.Equal(V(0f, 0.5f, 120f), Car.transform.position);
     }
 

@@ -210,7 +210,7 @@ public class ServicesTests : IDisposable
         Play.Wait(1f);
     }
 
-    // Job 16 screenshot: key U captures it for the wall; Facebook and native share post a screenshot.
+    // Job 16 screenshot: key U captures it for the wall; Facebook and native share post the screenshot just taken.
     [Fact]
     public void Home_ScreenshotToWallFacebookAndNativeShare()
     {
@@ -228,6 +228,9 @@ public class ServicesTests : IDisposable
         gs.SendMessage("PostWithNativeShare", "Drift!");
         Play.Wait(0.2f);
         Assert.True(Logged("startActivity"));
+        string shared = Path.Combine(Application.persistentDataPath, "screenshot.png");
+        Assert.True(Logged("parse(file:///" + shared + ")") && !Logged("setType(text/plain)"));
+        Assert.Equal(gs.imageToPost, File.ReadAllBytes(shared));
     }
 
     // Job 16 rate: the rate button opens the store page.

@@ -92,10 +92,11 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		mWaitingForAuth = false;
 		if(showRankConnectionMode){
 			showRankConnectionMode = false;
-			showLeaderBoard();
+			if(success)showLeaderBoard();
 		}
 		if(postScoreToRankMode){
 			postScoreToRankMode = false;
+			submitScore(lastRankScore);
 		}
 	}
 
@@ -142,7 +143,8 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 
 	public void submitScore(string leaderboardId, string score){
 		if(!HasNetworkConnection){
-            lastRankScore = score;
+            lastRankScore = leaderboardId + "/" + score;
+            postScoreToRankMode = true;
 			ReCheckConnection();
 			return;
 		}
@@ -603,7 +605,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 				AutoPromoPicture = arr[2];
 				CurrentAdNetwork = arr[3];
 				ModeAgressif = arr[4];
-				Delayvar = float.Parse(arr[5]);
+				Delayvar = float.Parse(arr[5], System.Globalization.CultureInfo.InvariantCulture);
 				Frequence = int.Parse(arr[6]);
 				HomeAd = arr[7] == "0"?false:true;
 				GameManager.frequencePub = Frequence;
@@ -786,6 +788,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		Debug.Log("wtf");
 		imageToPost = screenshot.EncodeToPNG();
 		DestroyObject(renderTex);
+		DestroyObject(screenshot);
 
 		if(postToFacebookNow){
 			postToFacebookNow = false;
@@ -801,11 +804,12 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 				AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 				intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 				AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-				string uriImage = "file:///"+picturePathToPost;
+				string sharePath = System.IO.Path.Combine(Application.persistentDataPath, "screenshot.png");
+				System.IO.File.WriteAllBytes(sharePath, imageToPost);
+				string uriImage = "file:///"+sharePath;
 				AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", uriImage);
 				intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-				intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 				intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message);
 				AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 				var currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -854,7 +858,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		
 		yield return new WaitForSeconds(2f);//Wait 2 seconds to get the WWW ok or not
 		
-		if (www.error != null) {
+		if (www.error != null || !www.isDone) {
 			HasNetworkConnection = false;
 		} else {
 			HasNetworkConnection = true;

@@ -4,6 +4,7 @@ public class RoofCollide : MonoBehaviour {
 	
 	bool _timerStarted;
 	float _timer;
+	int _grounds;
 
 	// Use this for initialization
 	void Start ()
@@ -36,6 +37,7 @@ public class RoofCollide : MonoBehaviour {
 	{
 		if(col.name == "Sol" || col.name == "SolCour")
 		{
+			_grounds++;
 			_timerStarted = true;
 			
 		}
@@ -49,9 +51,9 @@ public class RoofCollide : MonoBehaviour {
 	{
 		
 		Debug.Log("EXIT:" + col.name);
-		if(col.name == "Sol" || col.name == "SolCour")
+		if((col.name == "Sol" || col.name == "SolCour") && --_grounds == 0)
 		{
-			// Leaving either ground resets the count.
+			// Leaving the last ground it touched resets the count.
 			_timerStarted = false;
 			_timer = 0;
 		}

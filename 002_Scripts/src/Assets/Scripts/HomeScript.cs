@@ -123,15 +123,26 @@ namespace Assets.Scripts
             parms = new TweenParms();
             parms.Prop("localPosition", _btRankVector3);
             parms.Delay(delay);
-            HOTween.To(BtRank.transform, 0.5f, parms);
+            if (BtRank != null)
+            {
+                HOTween.To(BtRank.transform, 0.5f, parms);
+            }
 
             delay += 0.25f;
             parms = new TweenParms();
             parms.Prop("localPosition", _btRateVector3);
             parms.Delay(delay);
-            // Only this last tween reveals the prompt.
+            // Only this last tween reveals the prompt; with no rate button, it shows when that tween
+            // would have ended.
             parms.OnComplete(ShowStartText);
-            HOTween.To(BtRate.transform, 0.5f, parms);
+            if (BtRate != null)
+            {
+                HOTween.To(BtRate.transform, 0.5f, parms);
+            }
+            else
+            {
+                Invoke("ShowStartText", delay + 0.5f);
+            }
 
         }
 
