@@ -324,7 +324,7 @@ public static class Scenes
         Make("IsoCam", null, V(45f, 45f, -45f), typeof(Camera), typeof(IsoCam));
     }
 
-    // Job 17: an NPC car whose wheel models follow its colliders and lay skid marks.
+    // An NPC car whose wheel models follow its colliders and lay skid marks.
     static void Npc()
     {
         GameObject npc = Make("NPC1", null, V(8f, 0.5f, 10f), typeof(Rigidbody));

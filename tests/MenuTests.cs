@@ -17,7 +17,7 @@ public class MenuTests
 
     static void AssertSavedCash(int cash) => Assert.Equal(cash, ES2.Load<int>("CashB"));
 
-    // Job 1: the logo fades in, then Home loads through AutoFade once its fade has run.
+    // The logo fades in, then Home loads through AutoFade once its fade has run.
     [Fact]
     public void Logo_FadesInThenLoadsHome()
     {
@@ -34,7 +34,7 @@ public class MenuTests
         Assert.Equal("Home", Scene);
     }
 
-    // Job 2: Home slides its art back into place, shows StartTXT after the last tween (also with no rank or rate
+    // Home slides its art back into place, shows StartTXT after the last tween (also with no rank or rate
     // button); its buttons reach their actions.
     [Fact]
     public void Home_SlidesInShowsStartTextAndButtonsAct()
@@ -61,7 +61,7 @@ public class MenuTests
         Assert.True(Active("StartTXT"));
     }
 
-    // Job 3: LoadLevel("loading") reaches the "Loading" scene, which opens GameManager.levelToLoad once.
+    // LoadLevel("loading") reaches the "Loading" scene, which opens GameManager.levelToLoad once.
     [Fact]
     public void Loading_OpensLevelToLoad()
     {
@@ -77,7 +77,7 @@ public class MenuTests
         Assert.True(manager);
     }
 
-    // Job 4: the garage browses, shows, buys (saved), refuses a car too dear, opens the buy-more panel, picks a car and goes home.
+    // The garage browses, shows, buys (saved), refuses a car too dear, opens the buy-more panel, picks a car and goes home.
     [Fact]
     public void Garage_BrowsesBuysAndPicksCar()
     {
@@ -106,7 +106,7 @@ public class MenuTests
         Assert.Equal(("SelectScene", "CAR1"), (Scene, GameManager.SelectedCar));
     }
 
-    // Job 5: track select buys a track and picks it, opening power-ups with SelectedRace set.
+    // Track select buys a track and picks it, opening power-ups with SelectedRace set.
     [Fact]
     public void TrackSelect_BuysAndPicksTrack()
     {
@@ -119,7 +119,7 @@ public class MenuTests
         Assert.Equal(("SelectPowerUp", "Race2"), (Scene, GameManager.SelectedRace));
     }
 
-    // Job 6: power-ups toggle against cash (saved), are refused while the buy-more panel is open, then play and home.
+    // Power-ups toggle against cash (saved), are refused while the buy-more panel is open, then play and home.
     [Fact]
     public void PowerUps_ToggleAgainstCashThenPlay()
     {
@@ -146,7 +146,7 @@ public class MenuTests
         Assert.Equal("Race3", Scene);
     }
 
-    // Job 14: a click, a hinted key and the Horizontal axis fire the button; pads and fonts fit the screen.
+    // A click, a hinted key and the Horizontal axis fire the button; pads and fonts fit the screen.
     [Fact]
     public void ScreenButtons_ClickKeyAxisAndLayout()
     {
@@ -167,7 +167,7 @@ public class MenuTests
         Assert.Equal(42, ((GUIText)Scenes.Find("AirTimeText").GetComponent(typeof(GUIText))).fontSize);
     }
 
-    // Job 15: saved cash and locks come back in a new run through GameManager.Start/LoadData.
+    // Saved cash and locks come back in a new run through GameManager.Start/LoadData.
     [Fact]
     public void Progress_SavedThenRestoredInNewRun()
     {
@@ -243,7 +243,7 @@ public class MenuTests
         return (Manager)GameObject.Find("Podium").GetComponent(typeof(Manager));
     }
 
-    // Job 4, other versions: a held arrow touch steps one car, a press while the podium turns is ignored (the
+    // The garage's other versions: a held arrow touch steps one car, a press while the podium turns is ignored (the
     // card follows the podium), a tap that also comes as a mouse click on Android buys once; StoreManager1
     // names every entry.
     [Fact]
@@ -275,7 +275,7 @@ public class MenuTests
         Assert.Equal(("Blue Horse", "15 000 $"), (Text("tName"), Text("tPrice")));
     }
 
-    // Job 2, other version: a mouse held on LoadSceneBT starts one load, with one click sound.
+    // Home's other version: a mouse held on LoadSceneBT starts one load, with one click sound.
     [Fact]
     public void LoadSceneBT_HeldMouseLoadsOnce()
     {

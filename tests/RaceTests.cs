@@ -48,7 +48,7 @@ public class RaceTests
         Car.transform.position = V(0f, y, z);
     }
 
-    // Job 7 (and the clock ending the race once): chosen car, a coin per point, countdown, clock, score, results paid, Next.
+    // The race (and the clock ending it once): chosen car, a coin per point, countdown, clock, score, results paid, Next.
     [Fact]
     public void Race_SpawnsChosenCarRunsClockAndPaysResults()
     {
@@ -104,7 +104,7 @@ public class RaceTests
         Assert.False(GameManager.BonusA || GameManager.BonusB || GameManager.BonusC);
     }
 
-    // Job 8: keyboard axes give torque and steering, reverse against the spin brakes, Space locks the rear wheels; models sit on the ground.
+    // Keyboard axes give torque and steering, reverse against the spin brakes, Space locks the rear wheels; models sit on the ground.
     [Fact]
     public void Driving_KeyboardAxesDriveSteerBrakeAndHandbrake()
     {
@@ -128,7 +128,7 @@ public class RaceTests
         Assert.Equal(1000f, w[1].collider.brakeTorque);
     }
 
-    // Job 8 on Android (and the pad priorities): pads drive; brake beats accelerate (reverse), left beats right.
+    // Driving on Android (and the pad priorities): pads drive; brake beats accelerate (reverse), left beats right.
     [Fact]
     public void Driving_TouchPadsOnAndroidWithBrakeAndLeftWinning()
     {
@@ -163,7 +163,7 @@ public class RaceTests
         Assert.Equal(2.5f, Ratio(), 3);
     }
 
-    // Job 8: skidding wheels add drift points, an arch counts and fires the fireworks, the anti-roll bar pushes back.
+    // Skidding wheels add drift points, an arch counts and fires the fireworks, the anti-roll bar pushes back.
     [Fact]
     public void Driving_SkidsArchesAndAntiRollBar()
     {
@@ -194,7 +194,7 @@ public class RaceTests
         Assert.Contains(forces, f => f.position == w[1].collider.transform.position && Mathf.Approximately(f.force.y, -3000f));
     }
 
-    // Job 9: an air zone switches to the stunt camera, slows time (the banner waits scaled time), adds points; leaving restores.
+    // An air zone switches to the stunt camera, slows time (the banner waits scaled time), adds points; leaving restores.
     [Fact]
     public void Stunt_AirZoneSlowsTimeAndSwapsCamera()
     {
@@ -218,7 +218,7 @@ public class RaceTests
         Assert.False(Active("Stunt1"));
     }
 
-    // Job 10 (and the nearest point): the flip button, leaving the map and lying on the roof put the car on the nearest replace point.
+    // Car reset (and the nearest point): the flip button, leaving the map and lying on the roof put the car on the nearest replace point.
     [Fact]
     public void Reset_FlipExitAndRoofUseNearestReplacePoint()
     {
@@ -264,7 +264,7 @@ public class RaceTests
         Assert.Equal(V(0f, 0.5f, 120f), Car.transform.position);
     }
 
-    // Job 11: pause shows PauseScr and stops the clock; resume runs it; restart from the pause screen reloads with time running.
+    // Pause shows PauseScr and stops the clock; resume runs it; restart from the pause screen reloads with time running.
     [Fact]
     public void Pause_FreezesClockResumesAndRestartsRunning()
     {
@@ -287,7 +287,7 @@ public class RaceTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // gaps F: GoHome or GoGarage from a paused race unpauses, so Home or the garage runs.
+    // GoHome or GoGarage from a paused race unpauses, so Home or the garage runs.
     [Fact]
     public void Pause_GoHomeOrGarageWhilePausedLeavesTimeRunning()
     {
@@ -302,7 +302,7 @@ public class RaceTests
         }
     }
 
-    // gaps F: the other version's HomeBt touch loads Home (unpaused), RestartRaceBT's touch loads the selected race.
+    // The other version's HomeBt touch loads Home (unpaused), RestartRaceBT's touch loads the selected race.
     [Fact]
     public void OldPauseButtons_TouchReachHomeAndSelectedRace()
     {
@@ -343,7 +343,7 @@ public class RaceTests
         return go;
     }
 
-    // Job 12 (and the falloff): a hit dents the body near the contact, more the nearer; Repair morphs it back once.
+    // Damage (and the falloff): a hit dents the body near the contact, more the nearer; Repair morphs it back once.
     [Fact]
     public void Damage_DentsNearContactAndRepairRestores()
     {
@@ -369,7 +369,7 @@ public class RaceTests
         for (int i = 0; i < after.Length; i++) Assert.True((after[i] - before[i]).magnitude < 1e-4f);
     }
 
-    // Job 13: chase and stunt cameras, shadow follower, iso camera, rotating coins, fog per camera; garage turntable and orbit camera.
+    // Chase and stunt cameras, shadow follower, iso camera, rotating coins, fog per camera; garage turntable and orbit camera.
     [Fact]
     public void Cameras_FollowTheCarAndSceneryMoves()
     {
@@ -401,7 +401,7 @@ public class RaceTests
         void OnPreRender() => fog = RenderSettings.fog;
     }
 
-    // Job 17: NPC wheel models sit on the ground or hang, and a slipping wheel lays a chained skid mark.
+    // NPC wheel models sit on the ground or hang, and a slipping wheel lays a chained skid mark.
     [Fact]
     public void Npc_WheelsFollowAndLaySkidMarks()
     {

@@ -81,7 +81,7 @@ public class ServicesTests : IDisposable
         return Gs;
     }
 
-    // Job 16: through the server the check finds the network and signs in; leaderboard shown, score reaches Social.
+    // Through the server the check finds the network and signs in; leaderboard shown, score reaches Social.
     [Fact]
     public void Home_ConnectionCheckSignsInAndLeaderboardReachesSocial()
     {
@@ -109,7 +109,7 @@ public class ServicesTests : IDisposable
         Assert.True(gs.HasNetworkConnection && Social.localUser.authenticated);
     }
 
-    // Job 16 personal ads: an 8-field answer sets the promo config; a short one falls back to the defaults.
+    // Personal ads: an 8-field answer sets the promo config; a short one falls back to the defaults.
     [Fact]
     public void Home_PersonalAdsConfigParsedOrDefaulted()
     {
@@ -130,7 +130,7 @@ public class ServicesTests : IDisposable
         return Gs;
     }
 
-    // Job 16 packs and video: the stand-ins answer unpaid and no video; only a paid pack or a credit adds 10000 each.
+    // Packs and video: the stand-ins answer unpaid and no video; only a paid pack or a credit adds 10000 each.
     [Fact]
     public void Garage_PackAndVideoAddCashOnlyWhenPaid()
     {
@@ -150,7 +150,7 @@ public class ServicesTests : IDisposable
         Assert.Equal("105000 T$", Scenes.Find("PlayerCash").GetComponent<TextMesh>().text);
     }
 
-    // Job 16 analytics: opening the buy-more panel logs the page to the analytics server.
+    // Analytics: opening the buy-more panel logs the page to the analytics server.
     [Fact]
     public void Garage_BuyMoreLogsAnalyticsPage()
     {
@@ -160,7 +160,7 @@ public class ServicesTests : IDisposable
         Assert.True(Asked(a => a.StartsWith("/collect?") && a.Contains("cd=BuyMoreClick")));
     }
 
-    // Job 16: the first services object outlives the loads: Home -> Play -> selectCar keeps it alone (with its
+    // The first services object outlives the loads: Home -> Play -> selectCar keeps it alone (with its
     // sound), it logs the new scene through OnLevelWasLoaded, and a paid pack reaches one handler.
     [Fact]
     public void Services_OneObjectKeptAcrossScenes()
@@ -178,7 +178,7 @@ public class ServicesTests : IDisposable
         Assert.Equal(95000, GameManager.PlayersCASH);
     }
 
-    // Job 16 interstitial: with a fetched frequence of 2 the second race left shows the ad; with no config none shows.
+    // Interstitial: with a fetched frequence of 2 the second race left shows the ad; with no config none shows.
     [Fact]
     public void Race_LeavingShowsInterstitialEveryFrequenceGames()
     {
@@ -210,7 +210,7 @@ public class ServicesTests : IDisposable
         Play.Wait(1f);
     }
 
-    // Job 16 screenshot: key U captures it for the wall; Facebook and native share post the screenshot just taken.
+    // Screenshot: key U captures it for the wall; Facebook and native share post the screenshot just taken.
     [Fact]
     public void Home_ScreenshotToWallFacebookAndNativeShare()
     {
@@ -233,7 +233,7 @@ public class ServicesTests : IDisposable
         Assert.Equal(gs.imageToPost, File.ReadAllBytes(shared));
     }
 
-    // Job 16 rate: the rate button opens the store page.
+    // Rate: the rate button opens the store page.
     [Fact]
     public void Home_RateOpensStorePage()
     {
