@@ -18,32 +18,30 @@ public class FlipcarBt : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int num = 0;
+		int i = 0;
 		Touch[] touches = Input.touches;
 		int length = touches.Length;
-		for (; num < length; num++)
+		for (; i < length; i++)
 		{
-			Touch touch2 = touches[num];
-			if (((GUIElement)((Component)this).guiTexture).HitTest((Vector3)touch2.position))
+			Touch touch = touches[i];
+			if (guiTexture.HitTest(touch.position))
 			{
-				if (touch2.phase == TouchPhase.Began)
+				if (touch.phase == TouchPhase.Began)
 				{
-					float a = (float)0.25f;
-					Color tint = ((Component)this).guiTexture.color;
-					float num2 = (tint.a = a);
-					Color color = (((Component)this).guiTexture.color = tint);
+					Color tint = guiTexture.color;
+					tint.a = 0.25f;
+					guiTexture.color = tint;
 					this.flipcar();
 				}
 			}
 		}
 		if (Input.GetMouseButtonDown(0))
 		{
-			if (((GUIElement)((Component)this).guiTexture).HitTest(Input.mousePosition))
+			if (guiTexture.HitTest(Input.mousePosition))
 			{
-				float a2 = (float)0.2f;
-				Color tint2 = ((Component)this).guiTexture.color;
-				float num3 = (tint2.a = a2);
-				Color color2 = (((Component)this).guiTexture.color = tint2);
+				Color tint = guiTexture.color;
+				tint.a = 0.2f;
+				guiTexture.color = tint;
 				this.flipcar();
 			}
 		}
@@ -51,17 +49,15 @@ public class FlipcarBt : MonoBehaviour
 
 	public virtual void flipcar()
 	{
-		GameObject gameObject = default(GameObject);
-		float num = 1f;
-		Color tint = ((Component)this).guiTexture.color;
-		float num2 = (tint.a = num);
+		Color tint = guiTexture.color;
+		tint.a = 1f;
 		// Full alpha is restored here, which undoes the dim set by the press.
-		Color color = (((Component)this).guiTexture.color = tint);
-		gameObject = (GameObject)GameObject.Find("Car");
+		guiTexture.color = tint;
+		GameObject car = GameObject.Find("Car");
 		// Lifts the car by 2 units before resetting its rotation, so it does not reset inside the
 		// ground.
-		gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 2, gameObject.transform.position.z);
-		gameObject.transform.rotation = Quaternion.identity;
+		car.transform.position = new Vector3(car.transform.position.x, car.transform.position.y + 2, car.transform.position.z);
+		car.transform.rotation = Quaternion.identity;
 		// Resumes play after the reset, so the car is righted while the game is still paused.
 		this.pManager.UnPauseTheGame();
 	}
