@@ -18,22 +18,21 @@ public class ClosePauseBt : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int num = 0;
+		int i = 0;
 		Touch[] touches = Input.touches;
 		int length = touches.Length;
-		for (; num < length; num++)
+		for (; i < length; i++)
 		{
-			Touch touch2 = touches[num];
-			if (((GUIElement)((Component)this).guiTexture).HitTest((Vector3)touch2.position))
+			Touch touch = touches[i];
+			if (guiTexture.HitTest(touch.position))
 			{
-				if (touch2.phase == TouchPhase.Began)
+				if (touch.phase == TouchPhase.Began)
 				{
 					// A touch dims the button to 0.25 and a mouse click to 0.2. Nothing in this
 					// class restores full alpha.
-					float a = (float)0.25f;
-					Color tint = ((Component)this).guiTexture.color;
-					float num2 = (tint.a = a);
-					Color color = (((Component)this).guiTexture.color = tint);
+					Color tint = guiTexture.color;
+					tint.a = 0.25f;
+					guiTexture.color = tint;
 					// Several touches on the button in the same frame each call unPauseGame.
 					this.unPauseGame();
 				}
@@ -41,12 +40,11 @@ public class ClosePauseBt : MonoBehaviour
 		}
 		if (Input.GetMouseButtonDown(0))
 		{
-			if (((GUIElement)((Component)this).guiTexture).HitTest(Input.mousePosition))
+			if (guiTexture.HitTest(Input.mousePosition))
 			{
-				float a2 = (float)0.2f;
-				Color tint2 = ((Component)this).guiTexture.color;
-				float num3 = (tint2.a = a2);
-				Color color2 = (((Component)this).guiTexture.color = tint2);
+				Color tint = guiTexture.color;
+				tint.a = 0.2f;
+				guiTexture.color = tint;
 				this.unPauseGame();
 			}
 		}

@@ -12,23 +12,21 @@ public class GarageBT : MonoBehaviour
 {
 	public virtual void Update()
 	{
-		float num = 1f;
-		Color tint = ((Component)this).guiTexture.color;
-		float num2 = (tint.a = num);
-		Color color = (((Component)this).guiTexture.color = tint);
-		int num3 = 0;
+		Color tint = guiTexture.color;
+		tint.a = 1f;
+		guiTexture.color = tint;
+		int i = 0;
 		Touch[] touches = Input.touches;
 		int length = touches.Length;
-		for (; num3 < length; num3++)
+		for (; i < length; i++)
 		{
-			if (((GUIElement)((Component)this).guiTexture).HitTest((Vector3)touches[num3].position))
+			if (guiTexture.HitTest(touches[i].position))
 			{
-				if (touches[num3].phase == TouchPhase.Began)
+				if (touches[i].phase == TouchPhase.Began)
 				{
-					float a = (float)0.2f;
-					Color tint2 = ((Component)this).guiTexture.color;
-					float num4 = (tint2.a = a);
-					Color color2 = (((Component)this).guiTexture.color = tint2);
+					Color tint2 = guiTexture.color;
+					tint2.a = 0.2f;
+					guiTexture.color = tint2;
 					// levelToLoad must be set before the loading scene starts, because that scene
 					// is what reads it.
 					GameManager.levelToLoad = "selectCar";
@@ -40,12 +38,11 @@ public class GarageBT : MonoBehaviour
 		// The mouse path is not skipped on Android, so an emulated click may follow a tap.
 		if (Input.GetMouseButtonDown(0))
 		{
-			if (((GUIElement)((Component)this).guiTexture).HitTest(Input.mousePosition))
+			if (guiTexture.HitTest(Input.mousePosition))
 			{
-				float a2 = (float)0.2f;
-				Color tint3 = ((Component)this).guiTexture.color;
-				float num5 = (tint3.a = a2);
-				Color color3 = (((Component)this).guiTexture.color = tint3);
+				Color tint2 = guiTexture.color;
+				tint2.a = 0.2f;
+				guiTexture.color = tint2;
 				GameManager.levelToLoad = "selectCar";
 				Application.LoadLevel("loading");
 			}
