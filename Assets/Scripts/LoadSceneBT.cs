@@ -20,15 +20,14 @@ public class LoadSceneBT : MonoBehaviour
 		var col = base.guiTexture.color;
 		// Alpha is forced back to full every frame, so the dimmed press look lasts only for the
 		// frame in which it is set.
-		col.a = (float)(1);
+		col.a = 1f;
 		base.guiTexture.color = col;
 		
 		if (((Input.GetMouseButton(0) && guiTexture.HitTest(Input.mousePosition))) && !clicked)
 		{
 			clicked = true;
-			float newAlpha = 0.1f;
 			var newCol = base.guiTexture.color;
-			newCol.a = newAlpha;
+			newCol.a = 0.1f;
 			base.guiTexture.color = newCol;
 			StartCoroutine(ChargeScene(SceneToLoad));
 		}
@@ -36,17 +35,16 @@ public class LoadSceneBT : MonoBehaviour
 		#region iOS part
 		var i = 0;
 		 var touches = Input.touches;
-		for (int _nbItems30 = touches.Length; i < _nbItems30; i++)
+		for (int touchCount = touches.Length; i < touchCount; i++)
 		{
 			// The clicked flag lets a touch or click start the load only once, even if more touches
 			// land in later frames.
 			if ((((guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)) && !clicked))
 			{
 				clicked = true;
-				var val = 0.1f;
-				var x = base.guiTexture.color;
-				x.a = val;
-				base.guiTexture.color = x;
+				var tint = base.guiTexture.color;
+				tint.a = 0.1f;
+				base.guiTexture.color = tint;
 				StartCoroutine(ChargeScene(SceneToLoad));
 			}
 		}
