@@ -16,31 +16,29 @@ public class RaceBT : MonoBehaviour
 	{
 		// Fade Effect
 		var col = base.guiTexture.color;
-		col.a = (float)(1);
+		col.a = 1f;
 		base.guiTexture.color = col;
 		#region iOS part
 		var i = 0;
 		var touches = Input.touches;
-		for (int _nbItems31 = touches.Length; i < _nbItems31; i++)
+		for (int touchCount = touches.Length; i < touchCount; i++)
 		{
 			if ((((guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)) && !clicked))
 			{
 				// Once set, clicked blocks repeat touches in later frames.
 				clicked = true;
 				ChargeScene();
-				var val = 0.2f;
-				var x = base.guiTexture.color;
-				x.a = val;
-				base.guiTexture.color = x;
+				var tint = base.guiTexture.color;
+				tint.a = 0.2f;
+				base.guiTexture.color = tint;
 			}
 		}
 		#endregion
 		if ((Input.GetMouseButtonDown(0) && guiTexture.HitTest(Input.mousePosition)))
 		{
-			var val2 = 0.2f;
-			var x2 = base.guiTexture.color;
-			x2.a = val2;
-			base.guiTexture.color = x2;
+			var tint = base.guiTexture.color;
+			tint.a = 0.2f;
+			base.guiTexture.color = tint;
 			ChargeScene();
 		}
 	}

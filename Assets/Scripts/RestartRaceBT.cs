@@ -7,20 +7,19 @@ public class RestartRaceBT : MonoBehaviour
 	{
 		// Fade Effect
 		var col = base.guiTexture.color;
-		col.a = (float)(1);
+		col.a = 1f;
 		base.guiTexture.color = col;
 		
 		#region iOS part
 		var i = 0;
 		var touches = Input.touches;
-		for (int _nbItems32 = touches.Length; i < _nbItems32; i++)
+		for (int touchCount = touches.Length; i < touchCount; i++)
 		{
 			if (((guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)))
 			{
-				var val = 0.2f;
-				var x = this.guiTexture.color;
-				x.a = val;
-				base.guiTexture.color = x;
+				var tint = this.guiTexture.color;
+				tint.a = 0.2f;
+				base.guiTexture.color = tint;
 				// A touch reloads GameManager.SelectedRace.
 				GameManager.levelToLoad = GameManager.SelectedRace;
 				Application.LoadLevel("loading");
@@ -29,10 +28,9 @@ public class RestartRaceBT : MonoBehaviour
 		#endregion
 		if ((Input.GetMouseButtonDown(0) && guiTexture.HitTest(Input.mousePosition)))
 		{
-			var val2 = 0.2f;
-			var x2 = base.guiTexture.color;
-			x2.a = val2;
-			base.guiTexture.color = x2;
+			var tint = base.guiTexture.color;
+			tint.a = 0.2f;
+			base.guiTexture.color = tint;
 			// A mouse click reloads GameManager.SelectedRace.
 			GameManager.levelToLoad = GameManager.SelectedRace;
 			Application.LoadLevel("loading");
