@@ -12,23 +12,21 @@ public class UnPauseAndRestart : MonoBehaviour
 	{
 		var i = 0;
 		var touches = Input.touches;
-		for (int _nbItems35 = touches.Length; i < _nbItems35; i++)
+		for (int touchCount = touches.Length; i < touchCount; i++)
 		{
 			if (((guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)))
 			{
-				var val = 0.2f;
-				var x = base.guiTexture.color;
-				x.a = val;
-				base.guiTexture.color = x;
+				var tint = base.guiTexture.color;
+				tint.a = 0.2f;
+				base.guiTexture.color = tint;
 				unPauseAndRestart();
 			}
 		}
 		if ((Input.GetMouseButtonDown(0) && guiTexture.HitTest(Input.mousePosition)))
 		{
-			var val2 = 0.2f;
-			var x2 = base.guiTexture.color;
-			x2.a = val2;
-			base.guiTexture.color = x2;
+			var tint = base.guiTexture.color;
+			tint.a = 0.2f;
+			base.guiTexture.color = tint;
 			unPauseAndRestart();
 		}
 	}
