@@ -23,30 +23,27 @@ public class IsoCam : MonoBehaviour
 			return;
 		}
 		// calculate the new positions
-		var _height = target.position.y + height;
+		var wantedHeight = target.position.y + height;
 		// The goal is offset +distance on x, -distance on z and +height on y. A target at the
 		// origin gives (45, 45, -45).
-		var _distance = target.position.x + distance;
-		var _distance2 = target.position.z - distance;
-		var _currentHeight = transform.position.y;
-		var _currentDistance = transform.position.x;
-		var _currentDistance2 = transform.position.z;
+		var wantedX = target.position.x + distance;
+		var wantedZ = target.position.z - distance;
+		var currentHeight = transform.position.y;
+		var currentX = transform.position.x;
+		var currentZ = transform.position.z;
 		// create damping
-		_currentHeight = Mathf.Lerp(_currentHeight, _height, heightDamping * Time.deltaTime);
-		_currentDistance = Mathf.Lerp(_currentDistance, _distance, distanceDamping * Time.deltaTime);
-		_currentDistance2 = Mathf.Lerp(_currentDistance2, _distance2, distanceDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+		currentX = Mathf.Lerp(currentX, wantedX, distanceDamping * Time.deltaTime);
+		currentZ = Mathf.Lerp(currentZ, wantedZ, distanceDamping * Time.deltaTime);
 		// move
-		var num = _currentHeight;
 		var pos = transform.position;
-		pos.y = num;
+		pos.y = currentHeight;
 		transform.position = pos;
-		var num2 = _currentDistance;
 		var pos2 = transform.position;
-		pos2.x = num2;
+		pos2.x = currentX;
 		transform.position = pos2;
-		var num3 = _currentDistance2;
 		var pos3 = transform.position;
-		pos3.z = num3;
+		pos3.z = currentZ;
 		transform.position = pos3;
 		// look at target
 		this.transform.LookAt(target);
