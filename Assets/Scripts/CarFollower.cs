@@ -15,17 +15,17 @@ public class CarFollower : MonoBehaviour
 	public virtual void Start()
 	{
 		// Finds the object named "Car" once, so a car spawned later is not picked up.
-		this.target = (GameObject)GameObject.Find("Car");
+		this.target = GameObject.Find("Car");
 	}
 
 	public virtual void Update()
 	{
-		((Component)this).transform.position = this.target.transform.position;
+		transform.position = this.target.transform.position;
 		// This is the quaternion x field, not an angle in degrees.
-		float _temp16 = (float)this.target.transform.rotation.x;
-		Quaternion rotation = ((Component)this).transform.rotation;
-		float _temp17 = (rotation.x = _temp16);
-		Quaternion quaternion = (((Component)this).transform.rotation = rotation);
+		float targetRotationX = this.target.transform.rotation.x;
+		Quaternion rotation = transform.rotation;
+		rotation.x = targetRotationX;
+		transform.rotation = rotation;
 	}
 
 	public virtual void Main()
