@@ -22,17 +22,14 @@ public class FontSize : MonoBehaviour
 
 	public virtual void Start()
 	{
-		for (int num = 0; num < UnityScript.Lang.Extensions.get_length(this.theText); num++)
+		for (int i = 0; i < this.theText.Length; i++)
 		{
-			float num2 = (float)Screen.width;
-			float num3 = this._oldWidth;
 			// Ratio is overwritten here, so the inspector value is ignored. With width 1280,
 			// _oldWidth 640 and _fontSize 16, the font becomes 32.
-			float num4 = (this.Ratio = num2 / num3);
-			float num5 = this._fontSize * this.Ratio;
+			this.Ratio = (float)Screen.width / this._oldWidth;
 			// A zero _oldWidth gives an infinite ratio before the int cast.
-			this.ScaledSize = (float)num5;
-			((GUIText)this.theText[num]).fontSize = (int)this.ScaledSize;
+			this.ScaledSize = this._fontSize * this.Ratio;
+			this.theText[i].fontSize = (int)this.ScaledSize;
 		}
 	}
 
