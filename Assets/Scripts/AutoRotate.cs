@@ -18,7 +18,7 @@ public class AutoRotate : MonoBehaviour
 
 	public virtual void Update()
 	{
-		((Component)this).transform.Rotate(Vector3.up * (Time.deltaTime * (float)this.speed));
+		transform.Rotate(Vector3.up * (Time.deltaTime * this.speed));
 	}
 
 	public virtual void Main()
