@@ -14,9 +14,9 @@ public class CarCamAround : MonoBehaviour
     public float rot;
     public CarCamAround()
     {
-        this.distance = (float)5;
-        this.heightDamping = (float)2;
-        this.rotationDamping = (float)3;
+        this.distance = 5f;
+        this.heightDamping = 2f;
+        this.rotationDamping = 3f;
         this.lastPos = Vector3.zero;
         this.currentVelocity = Vector3.zero;
     }
@@ -28,7 +28,7 @@ public class CarCamAround : MonoBehaviour
         Vector3 wantedPosition;
         // Velocity is computed and lastPos tracked, but nothing below reads them.
         Vector3 worldVelocity = (this.target.position - this.lastPos) / Time.deltaTime;
-        worldVelocity.y = (int)0;
+        worldVelocity.y = 0f;
         this.lastPos = this.target.position;
         this.rot += Time.deltaTime;
         // The orbit angle starts at -45 degrees and turns 30 degrees per second, so one full
@@ -40,16 +40,16 @@ public class CarCamAround : MonoBehaviour
         wantedRotationAngleNew = this.wantedRotationAngle;
         // Height eases toward 1.25 at heightDamping per second; the rotation is not damped.
         currentHeight = Mathf.Lerp(currentHeight, wantedHeight, this.heightDamping * Time.deltaTime);
-        Quaternion currentRotation = Quaternion.Euler((int)0, wantedRotationAngleNew, (int)0);
+        Quaternion currentRotation = Quaternion.Euler(0f, wantedRotationAngleNew, 0f);
         wantedPosition = this.target.position;
         wantedPosition -= currentRotation * Vector3.forward * this.distance;
         wantedPosition.y = currentHeight;
         // A rate of 10 per second closes most of the gap within a few frames without snapping.
         this.transform.position = Vector3.Lerp(this.transform.position, wantedPosition, Time.deltaTime * 10);
-        Vector3 _pointTotarget = this.target.position;
+        Vector3 groundPoint = this.target.position;
         // The camera looks at the target's ground point, not its centre.
-        _pointTotarget.y = (int)0;
-        this.transform.LookAt(_pointTotarget);
+        groundPoint.y = 0f;
+        this.transform.LookAt(groundPoint);
     }
     public virtual void Main()
     {
