@@ -49,7 +49,7 @@ public class cam : MonoBehaviour
 	public virtual void Start()
 	{
 		// Caps the frame rate at 200 for the whole application.
-		Application.targetFrameRate = (int)200f;
+		Application.targetFrameRate = 200;
 		
 		Vector3 eulerAngles = transform.eulerAngles;
 		yaw = eulerAngles.y;
@@ -73,10 +73,10 @@ public class cam : MonoBehaviour
 		distance -= Input.GetAxis("Mouse ScrollWheel") * Time.deltaTime * zoomRate * Mathf.Abs(distance);
 		distance = Mathf.Clamp(distance, minDistance, maxDistance);
 
-		rotation = Quaternion.Euler(pitch, yaw, (float)0);
+		rotation = Quaternion.Euler(pitch, yaw, 0f);
 		// With pitch 0 and distance 5, the camera sits 5 units behind the target and targetHeight
 		// (12) above it.
-		position = target.position - (rotation * Vector3.forward * distance + new Vector3((float)0, -targetHeight, (float)0));
+		position = target.position - (rotation * Vector3.forward * distance + new Vector3(0f, -targetHeight, 0f));
 
 		_transform.rotation = rotation;
 		_transform.position = position;
