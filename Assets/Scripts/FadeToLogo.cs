@@ -19,19 +19,19 @@ public class FadeToLogo : MonoBehaviour
     {
         this.LogoRenderer = this.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
         Color startColor = this.LogoRenderer.material.color;
-        startColor.a = (float)0;
+        startColor.a = 0f;
         this.LogoRenderer.material.color = startColor;
         // Every 0.01 s alpha rises by 0.01, so a full fade from 0 to 1 takes about one second (100
         // steps).
-        this.InvokeRepeating("fadeLogo", this.delay, (float)0.01);
+        this.InvokeRepeating("fadeLogo", this.delay, 0.01f);
         yield return new WaitForSeconds(this.delay);
-        AudioSource.PlayClipAtPoint(this.djingle, new Vector3((float)0, (float)0, (float)0));
+        AudioSource.PlayClipAtPoint(this.djingle, new Vector3(0f, 0f, 0f));
     }
     public virtual void fadeLogo()
     {
         if (this.LogoRenderer.material.color.a < 1)
         {
-            float a = this.LogoRenderer.material.color.a + (float)0.01;
+            float a = this.LogoRenderer.material.color.a + 0.01f;
             Color renderColor = this.LogoRenderer.material.color;
             renderColor.a = a;
             this.LogoRenderer.material.color = renderColor;

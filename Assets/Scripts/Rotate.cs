@@ -11,7 +11,7 @@ public class Rotate : MonoBehaviour
     /// <summary>
     /// A random starting angle keeps several rotating objects from turning in step.
     /// </summary>
-    public virtual void Start() => this.transform.Rotate(this.speed * UnityEngine.Random.Range((float)0, (float)1));
+    public virtual void Start() => this.transform.Rotate(this.speed * UnityEngine.Random.Range(0f, 1f));
     public virtual void Update() => this.transform.Rotate(this.speed * Time.deltaTime);
     public virtual void Main()
     {
