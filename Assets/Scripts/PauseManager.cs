@@ -16,21 +16,21 @@ public class PauseManager : MonoBehaviour
 	public virtual void pauseTheGame ()
 	{
 		// Mutes all audio through the global listener volume.
-		AudioListener.volume = (float)(0);
+		AudioListener.volume = 0f;
 		Gui.gameObject.SetActive(false);
 		pauseScreen.gameObject.SetActive(true);
 		levelmanager.gamePaused = true;
 		// A timeScale of 0 halts time-scaled motion and WaitForSeconds until UnPauseTheGame sets
 		// it back to 1.
-		Time.timeScale = (float)(0);
+		Time.timeScale = 0f;
 	}
 
 	public virtual void UnPauseTheGame ()
 	{
-		AudioListener.volume = (float)(1);
+		AudioListener.volume = 1f;
 		Gui.gameObject.SetActive(true);
 		pauseScreen.gameObject.SetActive(false);
 		levelmanager.gamePaused = false;
-		Time.timeScale = (float)(1);
+		Time.timeScale = 1f;
 	}
 }
