@@ -7,14 +7,13 @@ public class Antiroll_Bar : MonoBehaviour
     public WheelCollider WheelL;
     public WheelCollider WheelR;
     public float AntiRoll;
-    public Antiroll_Bar() => this.AntiRoll = (int)5000;
+    public Antiroll_Bar() => this.AntiRoll = 5000f;
     public virtual void Update()
     {
     }
     public virtual void FixedUpdate()
     {
         WheelHit hit;
-        hit = new WheelHit();
         // A wheel off the ground counts as fully extended (travel 1).
         float travelL = 1;
         float travelR = 1;

@@ -16,14 +16,13 @@ public class LeftBT : MonoBehaviour
 		var col = base.guiTexture.color;
 		col.a = 0.20f;
 		base.guiTexture.color = col;
-		for (int _nbItems37 = touches.Length; i < _nbItems37; i++)
+		for (int touchCount = touches.Length; i < touchCount; i++)
 		{
 			if ((guiTexture.HitTest(touches[i].position)))
 			{
-				var val = 0.75f;
-				var x = guiTexture.color;
-				x.a = val;
-				guiTexture.color = x;
+				var tint = guiTexture.color;
+				tint.a = 0.75f;
+				guiTexture.color = tint;
 				left = 1;
 			}
 		}
