@@ -9,8 +9,8 @@ public class AirZone : MonoBehaviour
     private Camera cameraToSwap;
     private Camera baseCamera;
     private AudioSource Music;
-    private AudioListener Cam2audio;
-    private AudioListener Cam1audio;
+    private AudioListener stuntCamListener;
+    private AudioListener mainCamListener;
     private float SlowDown;
     private float NormalSpeed;
     private GameObject gsl;
@@ -21,7 +21,7 @@ public class AirZone : MonoBehaviour
     public AirZone()
     {
         this.SlowDown = 0.4f;
-        this.NormalSpeed = (float)1;
+        this.NormalSpeed = 1f;
     }
     public virtual void Start()
     {
@@ -29,11 +29,11 @@ public class AirZone : MonoBehaviour
         this.once = false;
         this.AirTimeText.gameObject.SetActive(false);
         this.levelmanager = (LevelManager)GameObject.Find("LevelManager").GetComponent(typeof(LevelManager));
-        this.Counter = (int)0;
+        this.Counter = 0f;
         this.baseCamera = GameObject.Find("Main Camera").GetComponent(typeof(Camera)) as Camera;
-        this.Cam1audio = GameObject.Find("Main Camera").GetComponent(typeof(AudioListener)) as AudioListener;
-        this.Cam2audio = GameObject.Find("StunCam").GetComponent(typeof(AudioListener)) as AudioListener;
-        this.Cam2audio.enabled = false;
+        this.mainCamListener = GameObject.Find("Main Camera").GetComponent(typeof(AudioListener)) as AudioListener;
+        this.stuntCamListener = GameObject.Find("StunCam").GetComponent(typeof(AudioListener)) as AudioListener;
+        this.stuntCamListener.enabled = false;
         this.cameraToSwap = GameObject.Find("StunCam").GetComponent(typeof(Camera)) as Camera;
         this.cameraToSwap.enabled = false;
         this.Music = (AudioSource)GameObject.Find("Music").GetComponent(typeof(AudioSource));
@@ -51,7 +51,7 @@ public class AirZone : MonoBehaviour
                 this.inTheAir = true;
                 // The lerp factor uses time since startup, which passes 1 after less than a
                 // second, so the scale almost always settles at SlowDown (0.4).
-                Time.timeScale = Mathf.Lerp(1, this.SlowDown, Time.time * (float)1.2);
+                Time.timeScale = Mathf.Lerp(this.NormalSpeed, this.SlowDown, Time.time * 1.2f);
             }
         }
     public virtual void OnTriggerEnter(Collider other)
@@ -75,7 +75,7 @@ public class AirZone : MonoBehaviour
         {
             this.inTheAir = false;
             this.AirTimeText.gameObject.SetActive(false);
-            Time.timeScale = (int)1;
+            Time.timeScale = this.NormalSpeed;
             this.switchToPursuitCamera();
         }
     }
@@ -86,15 +86,15 @@ public class AirZone : MonoBehaviour
         this.baseCamera.gameObject.SetActive(true);
         // Only one audio listener is enabled at a time, so only the active camera hears.
         this.cameraToSwap.camera.enabled = false;
-        this.Cam2audio.enabled = false;
-        this.Cam1audio.enabled = true;
+        this.stuntCamListener.enabled = false;
+        this.mainCamListener.enabled = true;
     }
     public virtual void switchToSlowCamera()
     {
         Debug.Log("Switch to Slow mot cam");
         this.cameraToSwap.gameObject.SetActive(true);
-        this.Cam2audio.enabled = true;
-        this.Cam1audio.enabled = false;
+        this.stuntCamListener.enabled = true;
+        this.mainCamListener.enabled = false;
         this.cameraToSwap.camera.enabled = true;
         this.baseCamera.gameObject.SetActive(false);
     }
