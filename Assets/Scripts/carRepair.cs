@@ -33,7 +33,7 @@ public class carRepair : MonoBehaviour
     // Vertices are paired by index, so both meshes need the same count and vertex order.
     if(meshLength != sourceMesh.vertexCount)
     {
-      Debug.Log((object)"Are you sure that your mesh filters are ready to morph?");
+      Debug.Log("Are you sure that your mesh filters are ready to morph?");
     }
   }
 
@@ -50,7 +50,7 @@ public class carRepair : MonoBehaviour
         cell.index = i;
         cell.vert = sourceMesh.vertices[i] - currentMesh.vertices[i];
         cell.norm = sourceMesh.normals[i] - currentMesh.normals[i];
-        deltaMesh.Push((object)cell);
+        deltaMesh.Push(cell);
       }
 
       // Yields about every 31 vertices to spread the work over frames.
@@ -75,16 +75,15 @@ public class carRepair : MonoBehaviour
     {
       for(int i = 0; i < deltaMesh.length; i++)
       {
-        cellVar cell = new cellVar();
-        object temp_obj = deltaMesh[i];
-        if(!(temp_obj is cellVar))
+        object item = deltaMesh[i];
+        if(!(item is cellVar))
         {
-          temp_obj = RuntimeServices.Coerce(temp_obj, typeof(cellVar));
+          item = RuntimeServices.Coerce(item, typeof(cellVar));
         }
 
-        cell = (cellVar)temp_obj;
-        tempVerts[cell.index] = tempVerts[cell.index] + cell.vert / (float)100;
-        tempNormals[cell.index] = tempNormals[cell.index] + cell.norm / (float)100;
+        cellVar cell = (cellVar)item;
+        tempVerts[cell.index] = tempVerts[cell.index] + cell.vert / 100f;
+        tempNormals[cell.index] = tempNormals[cell.index] + cell.norm / 100f;
         
         if(i > lastI + 30)
         {
