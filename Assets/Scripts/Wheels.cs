@@ -14,5 +14,5 @@ public class Wheels
 	public int lastSkidmark=-1;
 	public bool isSkiding=false;
 	public float rotationValue=0.0f;
-	public bool notGrounded = false;
+	public bool isGrounded = false;
 }

@@ -15,7 +15,7 @@ public class carMotor : MonoBehaviour
 	public float maxWheelAngle;
 	private float currentWheelAngle;
 
-	private float velocity;
+	private float steerVelocity;
 	public float power;
 	private float enginePower;
 	public float maxPower;
@@ -99,22 +99,22 @@ public class carMotor : MonoBehaviour
 		explosionSound = GameObject.Find("ExplosionSound");
 		// Every skid source starts at full volume. The array is indexed per wheel in Update, so it
 		// needs at least as many entries as wheels.
-		for (int i = 0; i < Extensions.get_length(audioSkid); i++)
+		for (int i = 0; i < audioSkid.Length; i++)
 		{
-			audioSkid[i].volume = (float)1;
+			audioSkid[i].volume = 1f;
 		}
 	}
 
 	public carMotor()
 	{
-		maxWheelAngle = (float)30;
-		power = (float)600;
-		maxPower = (float)1000;
-		minPower = (float)600;
-		breakPower = (float)1000;
+		maxWheelAngle = 30f;
+		power = 600f;
+		maxPower = 1000f;
+		minPower = 600f;
+		breakPower = 1000f;
 		decalY = -0.4f;
 		decalZ = 0.2f;
-		slip = (float)1;
+		slip = 1f;
 		stafFactMod = 0.025f;
 		slipMod = 0.93f;
 	}
@@ -141,7 +141,7 @@ public class carMotor : MonoBehaviour
 
 		// driveWheels later divides the summed RPM. At least one drive wheel is needed, or
 		// currentRPM becomes NaN.
-		for (n = 0; n < Extensions.get_length(wheels); n++)
+		for (n = 0; n < wheels.Length; n++)
 		{
 			if (wheels[n].driveWheel)
 			{
@@ -202,7 +202,7 @@ public class carMotor : MonoBehaviour
 
 		// Calculo de la velocidad
 	    float speed = rigidbody.velocity.magnitude;
-		SpeedINT = (int)Mathf.RoundToInt(speed);
+		SpeedINT = Mathf.RoundToInt(speed);
 			
 		if (cType == "touch")
 		{
@@ -210,10 +210,10 @@ public class carMotor : MonoBehaviour
 			{
 				// The steering target shrinks with speed. At speed 50 and maxWheelAngle 30, full
 				// lock is 30 - 15 = 15 degrees.
-				currentWheelAngle = Mathf.SmoothDamp(currentWheelAngle, (maxWheelAngle - maxWheelAngle * speed / 100) * side, ref velocity, 0.02f * Time.timeScale);
+				currentWheelAngle = Mathf.SmoothDamp(currentWheelAngle, (maxWheelAngle - maxWheelAngle * speed / 100) * side, ref steerVelocity, 0.02f * Time.timeScale);
 			} else
 			{
-				currentWheelAngle = Mathf.SmoothDamp(currentWheelAngle, 0, ref velocity, 0.02f * Time.timeScale);
+				currentWheelAngle = Mathf.SmoothDamp(currentWheelAngle, 0, ref steerVelocity, 0.02f * Time.timeScale);
 				// Snaps to straight so the wheels don't creep around zero.
 				if (Mathf.Abs(currentWheelAngle) < 3)
 				{
@@ -227,23 +227,23 @@ public class carMotor : MonoBehaviour
 
 		currentRPM = 0;
 
-		float n5 = speed / 100;
+		float speedFactor = speed / 100;
 
 		int n;
-		float n6;
-		WheelFrictionCurve wheelFrictionCurve;
-		float n7;
-		WheelFrictionCurve wheelFrictionCurve2;
-		float n8;
+		float rearSideStiffness;
+		WheelFrictionCurve rearSideFriction;
+		float rearForwardStiffness;
+		WheelFrictionCurve rearForwardFriction;
+		float frontSideStiffness;
 
-		WheelFrictionCurve wheelFrictionCurve4;
-		float n11;
-		WheelFrictionCurve wheelFrictionCurve5;
-		float n12;
-		WheelFrictionCurve wheelFrictionCurve7;
-		float n13;
-		WheelFrictionCurve wheelFrictionCurve8;
-		for (n = 0; n < Extensions.get_length(wheels); n++)
+		WheelFrictionCurve frontSideFriction;
+		float frontForwardStiffness;
+		WheelFrictionCurve frontForwardFriction;
+		float sideStiffness;
+		WheelFrictionCurve sideFriction;
+		float forwardStiffness;
+		WheelFrictionCurve forwardFriction;
+		for (n = 0; n < wheels.Length; n++)
 		{
 			if (wheels[n].driveWheel)
 			{
@@ -265,7 +265,7 @@ public class carMotor : MonoBehaviour
 				wheels[n].collider.brakeTorque = breakPower;
 			} else
 			{
-				wheels[n].collider.brakeTorque = (float)0;
+				wheels[n].collider.brakeTorque = 0f;
 			}
 
 			// Space is a handbrake. Rear wheels lock and lose forward grip, and sideways grip
@@ -274,42 +274,42 @@ public class carMotor : MonoBehaviour
 			{
 				if (wheels[n].rearWheel)
 				{
-					wheels[n].collider.brakeTorque = (float)2300;
-					n6 = (stafFactMod - n5 * 0.15f) * (1 - slip) * Time.timeScale;
-					wheelFrictionCurve = wheels[n].collider.sidewaysFriction;
+					wheels[n].collider.brakeTorque = 2300f;
+					rearSideStiffness = (stafFactMod - speedFactor * 0.15f) * (1 - slip) * Time.timeScale;
+					rearSideFriction = wheels[n].collider.sidewaysFriction;
 					
-					wheelFrictionCurve.stiffness = n6;
-					wheels[n].collider.sidewaysFriction = wheelFrictionCurve;
-					n7 = 0.2f * (1 - slip / 2) * Time.timeScale;
-					wheelFrictionCurve2 = wheels[n].collider.forwardFriction;
-					wheelFrictionCurve2.stiffness = n7;
-					wheels[n].collider.forwardFriction = wheelFrictionCurve2;
+					rearSideFriction.stiffness = rearSideStiffness;
+					wheels[n].collider.sidewaysFriction = rearSideFriction;
+					rearForwardStiffness = 0.2f * (1 - slip / 2) * Time.timeScale;
+					rearForwardFriction = wheels[n].collider.forwardFriction;
+					rearForwardFriction.stiffness = rearForwardStiffness;
+					wheels[n].collider.forwardFriction = rearForwardFriction;
 				} else
 				{
-					n8 = (stafFactMod - n5 * 0.15f) * (1 - slip) * Time.timeScale;
-					wheelFrictionCurve4 = wheels[n].collider.sidewaysFriction;
+					frontSideStiffness = (stafFactMod - speedFactor * 0.15f) * (1 - slip) * Time.timeScale;
+					frontSideFriction = wheels[n].collider.sidewaysFriction;
 					
-					wheelFrictionCurve4.stiffness = n8;
-					wheels[n].collider.sidewaysFriction = wheelFrictionCurve4;
-					n11 = 0.73f * (1 - slip / 2) * Time.timeScale;
-					wheelFrictionCurve5 = wheels[n].collider.forwardFriction;
-					wheelFrictionCurve5.stiffness = n11;
-					wheels[n].collider.forwardFriction = wheelFrictionCurve5;
+					frontSideFriction.stiffness = frontSideStiffness;
+					wheels[n].collider.sidewaysFriction = frontSideFriction;
+					frontForwardStiffness = 0.73f * (1 - slip / 2) * Time.timeScale;
+					frontForwardFriction = wheels[n].collider.forwardFriction;
+					frontForwardFriction.stiffness = frontForwardStiffness;
+					wheels[n].collider.forwardFriction = frontForwardFriction;
 				}
 			} else
 			{
 				// At rest with no slip, sideways stiffness is stafFactMod (0.025) and forward
 				// stiffness is slipMod (0.93). slip holds the value Update wrote for the last
 				// wheel it checked.
-				n12 = (stafFactMod - n5 * 0.05f) * (1 - slip) * Time.timeScale;
-				wheelFrictionCurve7 = wheels[n].collider.sidewaysFriction;
+				sideStiffness = (stafFactMod - speedFactor * 0.05f) * (1 - slip) * Time.timeScale;
+				sideFriction = wheels[n].collider.sidewaysFriction;
 				
-				wheelFrictionCurve7.stiffness = n12;
-				wheels[n].collider.sidewaysFriction = wheelFrictionCurve7;
-				n13 = slipMod * (1 - slip / 2) * Time.timeScale;
-				wheelFrictionCurve8 = wheels[n].collider.forwardFriction;
-				wheelFrictionCurve8.stiffness = n13;
-				wheels[n].collider.forwardFriction = wheelFrictionCurve8;
+				sideFriction.stiffness = sideStiffness;
+				wheels[n].collider.sidewaysFriction = sideFriction;
+				forwardStiffness = slipMod * (1 - slip / 2) * Time.timeScale;
+				forwardFriction = wheels[n].collider.forwardFriction;
+				forwardFriction.stiffness = forwardStiffness;
+				wheels[n].collider.forwardFriction = forwardFriction;
 			}
 		}
 
@@ -322,7 +322,7 @@ public class carMotor : MonoBehaviour
 
 		// At most one shift per step, and currentGear stays within the gears array. With rpm 500
 		// and ratio 2.5, enginePower 1250 exceeds 1000 and triggers an upshift.
-		if (!(enginePower <= maxPower) && currentGear < Extensions.get_length(gears) - 1)
+		if (!(enginePower <= maxPower) && currentGear < gears.Length - 1)
 		{
 			currentGear++;
 
@@ -346,33 +346,30 @@ public class carMotor : MonoBehaviour
 	public virtual void Update()
 	{
 		// tire anims
-		for (int i = 0; i < Extensions.get_length(wheels); i++)
+		for (int i = 0; i < wheels.Length; i++)
 		{
-			RaycastHit joint;
-			joint = default(RaycastHit);
-			// The local named transform is the wheel's visual model, not this object's transform.
-			Transform transform = wheels[i].wheelPref;
-			Vector3 vector = wheels[i].collider.transform.TransformPoint(wheels[i].collider.center);
+			RaycastHit groundHit;
+			Transform wheelModel = wheels[i].wheelPref;
+			Vector3 wheelCenter = wheels[i].collider.transform.TransformPoint(wheels[i].collider.center);
 			// Places the model where the ground is hit. Without a hit, it sits at full suspension
 			// extension.
-			if (Physics.Raycast(vector, -wheels[i].collider.transform.up, out joint, wheels[i].collider.suspensionDistance + wheels[i].collider.radius))
+			if (Physics.Raycast(wheelCenter, -wheels[i].collider.transform.up, out groundHit, wheels[i].collider.suspensionDistance + wheels[i].collider.radius))
 			{
-				transform.position = joint.point + wheels[i].collider.transform.up * wheels[i].collider.radius;
+				wheelModel.position = groundHit.point + wheels[i].collider.transform.up * wheels[i].collider.radius;
 			} else
 			{
-				transform.position = vector - wheels[i].collider.transform.up * wheels[i].collider.suspensionDistance;
+				wheelModel.position = wheelCenter - wheels[i].collider.transform.up * wheels[i].collider.suspensionDistance;
 			}
 
-			transform.rotation = wheels[i].collider.transform.rotation * Quaternion.Euler(wheels[i].rotationValue, wheels[i].collider.steerAngle, (float)0);
+			wheelModel.rotation = wheels[i].collider.transform.rotation * Quaternion.Euler(wheels[i].rotationValue, wheels[i].collider.steerAngle, 0f);
 			// rpm * 6 converts revolutions per minute to degrees per second.
 			wheels[i].rotationValue = wheels[i].rotationValue + wheels[i].collider.rpm * 6 * Time.deltaTime;
 
 			// Skid
 			WheelHit hit;
-			hit = default(WheelHit);
 			wheels[i].collider.GetGroundHit(out hit);
 			// Holds GetGroundHit's result, which is true while the wheel touches ground.
-			wheels[i].notGrounded = wheels[i].collider.GetGroundHit(out hit);
+			wheels[i].isGrounded = wheels[i].collider.GetGroundHit(out hit);
 			// A wheel skids when sideways slip exceeds 8 or forward slip exceeds 0.3 (scaled by
 			// timeScale) while grounded.
 			if ((!(Mathf.Abs(hit.sidewaysSlip) <= 8f * Time.timeScale) && skid != null && wheels[i].collider.isGrounded)
@@ -405,7 +402,7 @@ public class carMotor : MonoBehaviour
 		// The loop stops at the first skidding wheel. isSkidding is set only when speed is also
 		// above 20.
 		isSkidding = false;
-		for (int i = 0; i < Extensions.get_length(wheels); i++)
+		for (int i = 0; i < wheels.Length; i++)
 		{
 			if (wheels[i].isSkiding)
 			{
