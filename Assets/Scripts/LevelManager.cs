@@ -59,11 +59,11 @@ public class LevelManager : MonoBehaviour {
         StartPoint = GameObject.FindGameObjectsWithTag("PlayerSpawn");
         replacePoints = GameObject.FindGameObjectsWithTag("ReplaceCar");
         GameObject[] collZones = GameObject.FindGameObjectsWithTag("AirZone");
-        foreach (GameObject z in replacePoints)
-        z.renderer.enabled = false;
+        foreach (GameObject point in replacePoints)
+        point.renderer.enabled = false;
 
-        foreach (GameObject b in collZones)
-        b.renderer.enabled = false;
+        foreach (GameObject zone in collZones)
+        zone.renderer.enabled = false;
 
         PauseSCR = GameObject.Find("PauseScr");
         // The pause screen has to be found while still active, since GameObject.Find does not
@@ -121,13 +121,13 @@ public class LevelManager : MonoBehaviour {
         // up.
         startPos.y = 200;
         t.transform.position = startPos;
-        var parms3 = new TweenParms().Prop("localPosition", new Vector3(0, -96, 0)).Ease(EaseType.EaseInOutExpo);
-        HOTween.To(t.transform, .2f, parms3);
+        var parms = new TweenParms().Prop("localPosition", new Vector3(0, -96, 0)).Ease(EaseType.EaseInOutExpo);
+        HOTween.To(t.transform, .2f, parms);
         
         yield return new WaitForSeconds(2);
         
-        parms3 = new TweenParms().Prop("localPosition", new Vector3(0, 200, 0)).Ease(EaseType.EaseInOutExpo);
-        HOTween.To(t.transform, .2f, parms3);
+        parms = new TweenParms().Prop("localPosition", new Vector3(0, 200, 0)).Ease(EaseType.EaseInOutExpo);
+        HOTween.To(t.transform, .2f, parms);
         yield return new WaitForSeconds(0.5f);
         t.gameObject.SetActive(false);
         
@@ -288,8 +288,8 @@ public class LevelManager : MonoBehaviour {
 
 
 
-        var parms2 = new TweenParms().Prop("localPosition", new Vector3(0, 0, 0)).Ease(EaseType.EaseOutElastic);
-        HOTween.To(RaceResultPanel.transform, 1, parms2);
+        var parms = new TweenParms().Prop("localPosition", new Vector3(0, 0, 0)).Ease(EaseType.EaseOutElastic);
+        HOTween.To(RaceResultPanel.transform, 1, parms);
 
         var tdelay = 0.75f;
         yield return new WaitForSeconds(tdelay);
@@ -319,7 +319,7 @@ public class LevelManager : MonoBehaviour {
         yield return new WaitForSeconds(tdelay);
         btxt.gameObject.SetActive(true);
         var arkscore = ArkCollected * ArcheScorePoint;
-        btxt.text = "" + ArkCollected * ArcheScorePoint;
+        btxt.text = "" + arkscore;
 
         // Cash is credited and saved before the total is shown, so leaving the screen early still
         // keeps the earnings.
@@ -372,10 +372,10 @@ public class LevelManager : MonoBehaviour {
         // If there are no replace points this stays null, and flipcar will then fail.
         Transform bestTarget = null;
         foreach (GameObject go in replacePoints){
-            var directionToTarget = go.transform.position;
+            var replacePosition = go.transform.position;
             // Squared distances keep the same order as real distances, so there is no need for a
             // square root.
-            var dSqrToTarget = (directionToTarget - Car.transform.position).sqrMagnitude;
+            var dSqrToTarget = (replacePosition - Car.transform.position).sqrMagnitude;
             if (dSqrToTarget < bestDistance){
                 bestTarget = go.transform;
                 bestDistance = dSqrToTarget;
