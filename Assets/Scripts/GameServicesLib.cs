@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using console = OpenIABEventManager;
+using storeEvents = OpenIABEventManager;
 using store = OnePF.OpenIAB;
 using storeAndroid = OnePF.OpenIAB_Android;
 using storeIos = OnePF.OpenIAB_iOS;
@@ -137,8 +137,8 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 
 	public void submitScore(string score){
 		Debug.Log("submitScore");
-		string[] l = score.Split('/');
-		submitScore(l[0],l[1]);
+		string[] parts = score.Split('/');
+		submitScore(parts[0],parts[1]);
 	}
 
 	public void submitScore(string leaderboardId, string score){
@@ -171,8 +171,8 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		}
 	}
 	
-	public void queryInventoryFailedEvent(string inv) {
-		Debug.Log("inventory fail : "+inv);
+	public void queryInventoryFailedEvent(string error) {
+		Debug.Log("inventory fail : "+error);
 	}
 
 	bool _isInAppInitialized = false;
@@ -191,12 +191,12 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 			store.mapSku(SKU_PACK_C, storeAndroid.STORE_GOOGLE, SKU_PACK_C);
 		}
 		
-		console.billingSupportedEvent += billingSupportedEvent;
-		console.billingNotSupportedEvent +=  billingNotSupportedEvent;
-		console.purchaseSucceededEvent += purchaseSucceededEvent;
-		console.purchaseFailedEvent += purchaseFailedEvent;
-		console.queryInventorySucceededEvent += queryInventorySucceededEvent;
-		console.queryInventoryFailedEvent += queryInventoryFailedEvent;
+		storeEvents.billingSupportedEvent += billingSupportedEvent;
+		storeEvents.billingNotSupportedEvent +=  billingNotSupportedEvent;
+		storeEvents.purchaseSucceededEvent += purchaseSucceededEvent;
+		storeEvents.purchaseFailedEvent += purchaseFailedEvent;
+		storeEvents.queryInventorySucceededEvent += queryInventorySucceededEvent;
+		storeEvents.queryInventoryFailedEvent += queryInventoryFailedEvent;
 		
 		string googlePlayKey = appKeyBase64;
 		
@@ -270,8 +270,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 	private void purchaseSucceededEvent(OnePF.Purchase purchase){
 		Debug.Log("purchaseSucceededEvent: " + purchase);
 		LogPage("PurchaseSuccess: "+purchase.Sku);
-		string url = "http://games-portal.example/statsgames/log.php";
-		WWW _www = new WWW(url);
+		new WWW("http://games-portal.example/statsgames/log.php");
 		GameManager.cashSound.Play();
 		GetProductPurchase(purchase.Sku);
 		store.consumeProduct(purchase);
@@ -352,7 +351,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 
 	public string SupersonicAppId = string.Empty;
 	public string SupersonicUniqueUserId = string.Empty;
-	GameObject NoMoreOffersRenderer;
+	GameObject noMoreOffersText;
 
 	public void InitSupersonicads(){
 		Debug.Log("Supersonic Init");
@@ -369,8 +368,8 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 
 			}else{
 				Debug.Log("no more offers");
-				NoMoreOffersRenderer = GameObject.Find("NoMoreOffersText");
-				NoMoreOffersRenderer.GetComponent<MeshRenderer>().enabled = true;
+				noMoreOffersText = GameObject.Find("NoMoreOffersText");
+				noMoreOffersText.GetComponent<MeshRenderer>().enabled = true;
 				Invoke("DisableNoMoreOffers",2.5f);
 			}
 		}
@@ -410,7 +409,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 	}
 
 	public void DisableNoMoreOffers(){
-			NoMoreOffersRenderer.GetComponent<MeshRenderer>().enabled = false;
+			noMoreOffersText.GetComponent<MeshRenderer>().enabled = false;
 	}
 	
 	void RVNoMoreOffers()
@@ -591,31 +590,30 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		if (www.error == null){
 			hasNetwork = true;
 			Debug.Log("J'air récupérer les data serveur");
-			string ts = www.text;
-			string[] arr = ts.Split(new string[] { "###" }, StringSplitOptions.None);
+			string[] fields = www.text.Split(new string[] { "###" }, StringSplitOptions.None);
 			isPersonalAdsInit = true;
-			int ij = 0;
-			foreach(string i in arr){
-				Debug.Log(ij + " : " + i);
-				ij++;
+			int index = 0;
+			foreach(string field in fields){
+				Debug.Log(index + " : " + field);
+				index++;
 			}
-			if(arr.Length >= 8){
+			if(fields.Length >= 8){
 				serverDataCompleted=true;
-				AutoPromoMarketUrl = arr[1];
-				AutoPromoPicture = arr[2];
-				CurrentAdNetwork = arr[3];
-				ModeAgressif = arr[4];
-				Delayvar = float.Parse(arr[5], System.Globalization.CultureInfo.InvariantCulture);
-				Frequence = int.Parse(arr[6]);
-				HomeAd = arr[7] == "0"?false:true;
+				AutoPromoMarketUrl = fields[1];
+				AutoPromoPicture = fields[2];
+				CurrentAdNetwork = fields[3];
+				ModeAgressif = fields[4];
+				Delayvar = float.Parse(fields[5], System.Globalization.CultureInfo.InvariantCulture);
+				Frequence = int.Parse(fields[6]);
+				HomeAd = fields[7] == "0"?false:true;
 				GameManager.frequencePub = Frequence;
 				Debug.Log("Frequence " + Frequence);
 				StartCoroutine("loadDistantPromoPic");
 			}else{
 				serverDataCompleted = false;
 				Debug.Log("Les datas récupérées sont incomplete : ");
-				for(int i=0;i<arr.Length;i++){
-					Debug.Log("data "+(i+1)+" : "+arr[i]);
+				for(int i=0;i<fields.Length;i++){
+					Debug.Log("data "+(i+1)+" : "+fields[i]);
 				}
 				AutoPromoMarketUrl = defaultMarketUrl;
 				HomeAd = false;
