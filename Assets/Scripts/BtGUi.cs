@@ -13,17 +13,17 @@ public class BtGUi : MonoBehaviour
     public string Param;
     public bool shouldSetTime;
     public bool hideAfter;
-    private GameObject Manager;
+    private GameObject managerObject;
     private AudioSource snd;
     private bool hasClicked;
     private float scaledDown;
-    private float baseSale;
+    private float baseScale;
     private Camera cam;
     public bool NoAnimated;
     public BtGUi() => this.CameraName = string.Empty;
     public virtual void Start()
     {
-        this.Manager = GameObject.Find(this.ManagerName);
+        this.managerObject = GameObject.Find(this.ManagerName);
         if (this.MainCam)
             this.cam = GameObject.Find("Main Camera").GetComponent(typeof(Camera)) as Camera;
         else
@@ -31,14 +31,14 @@ public class BtGUi : MonoBehaviour
                 this.cam = GameObject.Find(this.CameraName).GetComponent(typeof(Camera)) as Camera;
             else
                 this.cam = GameObject.Find("UiCamera").GetComponent(typeof(Camera)) as Camera;
-        this.baseSale = this.transform.localScale.x;
+        this.baseScale = this.transform.localScale.x;
         // One tenth of the starting x scale; a press shrinks x and y by this much.
-        this.scaledDown = this.transform.localScale.x / (int)10;
+        this.scaledDown = this.transform.localScale.x / 10;
     }
     public virtual void Update()
     {
         RaycastHit hit;
-        Vector3 ray;
+        Vector3 screenPoint;
         Ray newRay;
         RaycastHit hit2;
         Ray newRay2;
@@ -50,9 +50,8 @@ public class BtGUi : MonoBehaviour
                 // Either way the ray must hit a collider named like this object.
                 if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
-                    hit = new RaycastHit();
-                    ray = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, (int)0);
-                    newRay = this.cam.ScreenPointToRay(ray);
+                    screenPoint = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0);
+                    newRay = this.cam.ScreenPointToRay(screenPoint);
                     // Matching is by name, so two buttons with the same name both fire on one hit.
                     if (Physics.Raycast(newRay, out hit, float.PositiveInfinity) && hit.collider.gameObject.name == this.name)
                         this.Click();
@@ -63,7 +62,6 @@ public class BtGUi : MonoBehaviour
         {
             if (Input.GetMouseButtonUp(0))
             {
-                hit2 = new RaycastHit();
                 newRay2 = this.cam.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(newRay2, out hit2, float.PositiveInfinity) && hit2.collider.gameObject.name == this.gameObject.name)
                     this.Click();
@@ -80,8 +78,8 @@ public class BtGUi : MonoBehaviour
         this.transform.localScale = new Vector3(this.transform.localScale.x - this.scaledDown, this.transform.localScale.y, this.transform.localScale.z);
         this.transform.localScale = new Vector3(this.transform.localScale.x, this.transform.localScale.y - this.scaledDown, this.transform.localScale.z);
         yield return new WaitForSeconds(0.25f);
-        this.transform.localScale = new Vector3(this.baseSale, this.transform.localScale.y, this.transform.localScale.z);
-        this.transform.localScale = new Vector3(this.transform.localScale.x, this.baseSale, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.baseScale, this.transform.localScale.y, this.transform.localScale.z);
+        this.transform.localScale = new Vector3(this.transform.localScale.x, this.baseScale, this.transform.localScale.z);
     }
     public virtual IEnumerator rescale()
     {
@@ -94,14 +92,14 @@ public class BtGUi : MonoBehaviour
         this.StartCoroutine_Auto(this.canClickAgain());
         if (!this.NoAnimated)
         {
-            this.transform.localScale = new Vector3(this.baseSale, this.transform.localScale.y, this.transform.localScale.z);
-            this.transform.localScale = new Vector3(this.transform.localScale.x, this.baseSale, this.transform.localScale.z);
+            this.transform.localScale = new Vector3(this.baseScale, this.transform.localScale.y, this.transform.localScale.z);
+            this.transform.localScale = new Vector3(this.transform.localScale.x, this.baseScale, this.transform.localScale.z);
         }
         // An empty Param sends the message with no argument; anything else is passed as a string.
         if (this.Param == string.Empty)
-            this.Manager.SendMessage(this.action);
+            this.managerObject.SendMessage(this.action);
         else
-            this.Manager.SendMessage(this.action, this.Param);
+            this.managerObject.SendMessage(this.action, this.Param);
         if (this.hideAfter)
         {
             // The action is sent before the button hides half a second later.

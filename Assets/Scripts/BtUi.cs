@@ -33,19 +33,19 @@ public class BtUi : MonoBehaviour
 
 	public string param_opt = string.Empty;
 	
-	private GameObject Manager;
+	private GameObject managerObject;
 	
-	private AudioSource snd;
+	private AudioSource clickSound;
 	
 	private bool hasClicked;
 	
 	private float scaledDown;
 	
-	private float baseSale;
+	private float baseScale;
 	
 	private Camera cam;
 	
-	private TPSpriteTexture Sp;
+	private TPSpriteTexture sprite;
 	
 	public bool DontReact;
 
@@ -56,42 +56,42 @@ public class BtUi : MonoBehaviour
 		{
 			boutonenabled = false;
 		}
-		this.Sp = (TPSpriteTexture)GetComponent(typeof(TPSpriteTexture));
-		this.Manager = (GameObject)GameObject.Find(this.ManagerName);
+		this.sprite = (TPSpriteTexture)GetComponent(typeof(TPSpriteTexture));
+		this.managerObject = GameObject.Find(this.ManagerName);
 		if (this.MainCam)
 		{
-			this.cam = (Camera)((Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera)));
+			this.cam = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
 		}
 		else
 		{
-			this.cam = (Camera)((Camera)GameObject.Find("UiCamera").GetComponent(typeof(Camera)));
+			this.cam = (Camera)GameObject.Find("UiCamera").GetComponent(typeof(Camera));
 		}
-		this.snd = (AudioSource)((AudioSource)GameObject.Find("SonClick").GetComponent(typeof(AudioSource)));
-		// baseSale is the resting scale; every press shrinks by a tenth of it and later snaps back
+		this.clickSound = (AudioSource)GameObject.Find("SonClick").GetComponent(typeof(AudioSource));
+		// baseScale is the resting scale; every press shrinks by a tenth of it and later snaps back
 		// to it.
-		this.baseSale = (float)((Component)this).transform.localScale.x;
-		this.scaledDown = (float)((Component)this).transform.localScale.x / 10f;
+		this.baseScale = transform.localScale.x;
+		this.scaledDown = transform.localScale.x / 10f;
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			boutonenabled = false;
 		}
 		if (boutonenabled)
 		{
-			string text = buttonname.ToString();
+			string keyName = buttonname.ToString();
 			// The label prefab is picked by the last character of the key name, so a KeyCode named
 			// A loads "Bt_A".
-			string text2 = text.Substring(text.Length - 1);
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load(RuntimeServices.op_Addition("Bt_", text2), typeof(GameObject)));
-			gameObject.transform.parent = ((Component)this).transform;
-			gameObject.transform.position = ((Component)this).transform.position;
+			string keyLetter = keyName.Substring(keyName.Length - 1);
+			GameObject keyLabel = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load("Bt_" + keyLetter, typeof(GameObject)));
+			keyLabel.transform.parent = transform;
+			keyLabel.transform.position = transform.position;
 			// Moves the label down to near the bottom edge of the sprite, 5 units inside it; with
 			// height 40 it sits 15 below the centre.
-			float num = gameObject.transform.localPosition.y - (this.Sp.height / 2f - 5f);
-			Vector3 localPosition = gameObject.transform.localPosition;
-			localPosition.y = num;
-			gameObject.transform.localPosition = localPosition;
+			float labelY = keyLabel.transform.localPosition.y - (this.sprite.height / 2f - 5f);
+			Vector3 localPosition = keyLabel.transform.localPosition;
+			localPosition.y = labelY;
+			keyLabel.transform.localPosition = localPosition;
 			// The label is scaled by Btscale on all three axes, independent of the parent scale.
-			gameObject.transform.localScale = new Vector3((float)Btscale, (float)Btscale, (float)Btscale);
+			keyLabel.transform.localScale = new Vector3((float)Btscale, (float)Btscale, (float)Btscale);
 		}
 	}
 
@@ -106,18 +106,14 @@ public class BtUi : MonoBehaviour
 				// never presses a button.
 				if (Input.GetTouch(0).phase == TouchPhase.Began)
 				{
-					RaycastHit hitInfo = default(RaycastHit);
-					float x = Input.GetTouch(0).position.x;
-					Touch touch = Input.GetTouch(0);
-					float y = touch.position.y;
-					float z = (float)0;
-					Vector3 vector = new Vector3(x, y, z);
-					Ray ray = this.cam.ScreenPointToRay(vector);
+					RaycastHit hitInfo;
+					Vector3 screenPoint = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0f);
+					Ray ray = this.cam.ScreenPointToRay(screenPoint);
 					if (Physics.Raycast(ray, out hitInfo, float.PositiveInfinity))
 					{
 						// The hit is matched by object name, so two buttons with the same name
 						// both fire on one tap.
-						if (((UnityEngine.Object)((Component)hitInfo.collider).gameObject).name == ((UnityEngine.Object)this).name)
+						if (hitInfo.collider.gameObject.name == this.name)
 						{
 							this.Click();
 						}
@@ -130,13 +126,13 @@ public class BtUi : MonoBehaviour
 			//Mouse
 			if (Input.GetMouseButtonUp(0))
 			{
-				RaycastHit hitInfo2 = default(RaycastHit);
-				Ray ray2 = this.cam.ScreenPointToRay(Input.mousePosition);
+				RaycastHit hitInfo;
+				Ray ray = this.cam.ScreenPointToRay(Input.mousePosition);
 				// The mouse ray stops at 400 units while the touch ray is unbounded; buttons
 				// farther than that ignore the mouse.
-				if (Physics.Raycast(ray2, out hitInfo2, 400f))
+				if (Physics.Raycast(ray, out hitInfo, 400f))
 				{
-					if (((UnityEngine.Object)((Component)hitInfo2.collider).gameObject).name == ((UnityEngine.Object)this).name)
+					if (hitInfo.collider.gameObject.name == this.name)
 					{
 						this.Click();
 					}
@@ -182,23 +178,19 @@ public class BtUi : MonoBehaviour
 	public virtual IEnumerator pop()
 	{
 		// Shrinks x and y by scaledDown, waits a quarter second, then restores the resting scale.
-		float _temp0 = (float)((Component)this).transform.localScale.x - this.scaledDown;
-		Vector3 localScale = ((Component)this).transform.localScale;
-		float _temp1 = (localScale.x = _temp0);
-		Vector3 vector = (((Component)this).transform.localScale = localScale);
-		float _temp2 = (float)((Component)this).transform.localScale.y - this.scaledDown;
-		Vector3 localScale2 = ((Component)this).transform.localScale;
-		float _temp3 = (localScale2.y = _temp2);
-		Vector3 vector2 = (((Component)this).transform.localScale = localScale2);
+		Vector3 localScale = transform.localScale;
+		localScale.x -= this.scaledDown;
+		transform.localScale = localScale;
+		localScale = transform.localScale;
+		localScale.y -= this.scaledDown;
+		transform.localScale = localScale;
 		yield return new WaitForSeconds(0.25f);
-		float _temp4 = (float)this.baseSale;
-		Vector3 localScale3 = ((Component)this).transform.localScale;
-		float _temp5 = (localScale3.x = _temp4);
-		Vector3 vector3 = (((Component)this).transform.localScale = localScale3);
-		float _temp6 = (float)this.baseSale;
-		Vector3 localScale4 = ((Component)this).transform.localScale;
-		float _temp7 = (localScale4.y = _temp6);
-		Vector3 vector4 = (((Component)this).transform.localScale = localScale4);
+		localScale = transform.localScale;
+		localScale.x = this.baseScale;
+		transform.localScale = localScale;
+		localScale = transform.localScale;
+		localScale.y = this.baseScale;
+		transform.localScale = localScale;
 	}
 
 	public virtual IEnumerator rescale()
@@ -215,25 +207,23 @@ public class BtUi : MonoBehaviour
 		StartCoroutine(canClickAgain());
 		if (!DontReact)
 		{
-			float _temp8 = (float)this.baseSale;
-			Vector3 localScale = ((Component)this).transform.localScale;
-			float _temp9 = (localScale.x = _temp8);
-			Vector3 vector = (((Component)this).transform.localScale = localScale);
-			float _temp10 = (float)this.baseSale;
-			Vector3 localScale2 = ((Component)this).transform.localScale;
-			float _temp11 = (localScale2.y = _temp10);
-			Vector3 vector2 = (((Component)this).transform.localScale = localScale2);
+			Vector3 localScale = transform.localScale;
+			localScale.x = this.baseScale;
+			transform.localScale = localScale;
+			localScale = transform.localScale;
+			localScale.y = this.baseScale;
+			transform.localScale = localScale;
 		}
 
 		// flipcar receives true and showLeaderBoardMulti receives param_opt; every other action is
 		// sent with no argument.
 		if(action == "flipcar")
 		{
-			Manager.SendMessage(action, true);
+			managerObject.SendMessage(action, true);
 		}else if(action == "showLeaderBoardMulti"){
-			Manager.SendMessage(action, param_opt);
+			managerObject.SendMessage(action, param_opt);
 		}else{
-			Manager.SendMessage(action);
+			managerObject.SendMessage(action);
 		}
 	}
 
@@ -243,22 +233,20 @@ public class BtUi : MonoBehaviour
 		// action twice.
 		if (!hasClicked)
 		{
-			snd.Play();
+			clickSound.Play();
 			if (shouldSetTime)
 			{
 				// Restores normal time so that the rescale coroutine's wait can complete.
-				Time.timeScale = (float)1;
+				Time.timeScale = 1f;
 			}
 			if (!DontReact)
 			{
-				float _temp12 = (float)((Component)this).transform.localScale.x - this.scaledDown;
-				Vector3 localScale = ((Component)this).transform.localScale;
-				float _temp13 = (localScale.x = _temp12);
-				Vector3 vector = (((Component)this).transform.localScale = localScale);
-				float _temp14 = (float)((Component)this).transform.localScale.y - this.scaledDown;
-				Vector3 localScale2 = ((Component)this).transform.localScale;
-				float _temp15 = (localScale2.y = _temp14);
-				Vector3 vector2 = (((Component)this).transform.localScale = localScale2);
+				Vector3 localScale = transform.localScale;
+				localScale.x -= this.scaledDown;
+				transform.localScale = localScale;
+				localScale = transform.localScale;
+				localScale.y -= this.scaledDown;
+				transform.localScale = localScale;
 			}
 			hasClicked = true;
 			StartCoroutine(rescale());
