@@ -102,11 +102,11 @@ public class GameManager : MonoBehaviour
 	[NonSerialized]
 	public static AudioSource cashSound;
 
-	public static void buyCar(int w)
+	public static void buyCar(int carIndex)
 	{
 		// There is no balance check here; callers check cash before buying.
-		GameManager.PlayersCASH -= GameManager.CarCost[w];
-		GameManager.CarLock[w] = "0";
+		GameManager.PlayersCASH -= GameManager.CarCost[carIndex];
+		GameManager.CarLock[carIndex] = "0";
 		// Progress is saved right after each purchase.
 		GameManager.saveProgress();
 	}
@@ -117,10 +117,10 @@ public class GameManager : MonoBehaviour
 		GameManager.saveProgress();
 	}
 
-	public static void buyLevel(int w)
+	public static void buyLevel(int trackIndex)
 	{
-		GameManager.PlayersCASH -= GameManager.TrackCost[w];
-		GameManager.TrackLock[w] = "0";
+		GameManager.PlayersCASH -= GameManager.TrackCost[trackIndex];
+		GameManager.TrackLock[trackIndex] = "0";
 		GameManager.saveProgress();
 	}
 
@@ -156,9 +156,9 @@ public class GameManager : MonoBehaviour
 			return;
 		}
 		// LoadArray replaces the arrays, so the saved array sets the length.
-		GameManager.CarLock = (string[])ES2.LoadArray<string>("LocksB");
-		GameManager.TrackLock = (string[])ES2.LoadArray<string>("TracksB");
-		GameManager.PlayersCASH = (int)ES2.Load<int>("CashB");
+		GameManager.CarLock = ES2.LoadArray<string>("LocksB");
+		GameManager.TrackLock = ES2.LoadArray<string>("TracksB");
+		GameManager.PlayersCASH = ES2.Load<int>("CashB");
 	}
 
 	public virtual void Main()

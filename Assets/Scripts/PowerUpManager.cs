@@ -40,9 +40,9 @@ public class PowerUpManager : MonoBehaviour
 	PlayerCashTEXT = ((TextMesh) GameObject.Find("PlayerCash").GetComponent(typeof(TextMesh))) ; 
 	updatePlayerCash() ; 
 	
-	((GameObject)itemAOk.gameObject).SetActive(false) ; 
-    ((GameObject)itemBOk.gameObject).SetActive(false) ; 
-    ((GameObject)itemCOk.gameObject).SetActive(false) ; 
+	itemAOk.gameObject.SetActive(false) ; 
+    itemBOk.gameObject.SetActive(false) ; 
+    itemCOk.gameObject.SetActive(false) ; 
    
 	// Bonuses are cleared on every visit, so selections never carry over from an earlier visit to
 	// this screen.
@@ -87,7 +87,7 @@ public class PowerUpManager : MonoBehaviour
 			GameManager.saveProgress() ;
 			GameManager.BonusA = true ; 
 			updatePlayerCash() ; 
-			((GameObject)itemAOk.gameObject).SetActive(true) ; 
+			itemAOk.gameObject.SetActive(true) ; 
 		}
 		else if (GameManager.BonusA == true)
 		{
@@ -96,7 +96,7 @@ public class PowerUpManager : MonoBehaviour
 			GameManager.saveProgress() ;
 			GameManager.BonusA = false ; 
 			updatePlayerCash() ; 
-			((GameObject)itemAOk.gameObject).SetActive(false) ; 
+			itemAOk.gameObject.SetActive(false) ; 
 		}
  }
  
@@ -110,7 +110,7 @@ public class PowerUpManager : MonoBehaviour
 			GameManager.saveProgress() ;
             GameManager.BonusB = true ; 
 			updatePlayerCash() ; 
-			((GameObject)itemBOk.gameObject).SetActive(true) ; 
+			itemBOk.gameObject.SetActive(true) ; 
 		}
 		else if (GameManager.BonusB == true)
 		{
@@ -118,7 +118,7 @@ public class PowerUpManager : MonoBehaviour
 			GameManager.saveProgress() ;
 			GameManager.BonusB = false ; 
 			updatePlayerCash() ; 
-			((GameObject)itemBOk.gameObject).SetActive(false) ; 
+			itemBOk.gameObject.SetActive(false) ; 
 		}
  }
 
@@ -131,7 +131,7 @@ public class PowerUpManager : MonoBehaviour
 			GameManager.saveProgress() ;
 			GameManager.BonusC = true ; 
 			updatePlayerCash() ; 
-			((GameObject)itemCOk.gameObject).SetActive(true) ; 
+			itemCOk.gameObject.SetActive(true) ; 
 		}
 		else if (GameManager.BonusC == true)
 		{
@@ -139,7 +139,7 @@ public class PowerUpManager : MonoBehaviour
 			GameManager.saveProgress() ;
 			GameManager.BonusC = false ; 
 			updatePlayerCash() ; 
-			((GameObject)itemCOk.gameObject).SetActive(false) ; 
+			itemCOk.gameObject.SetActive(false) ; 
 		}
  }
  
@@ -153,7 +153,7 @@ public class PowerUpManager : MonoBehaviour
  public virtual void updatePlayerCash()
  {
 	// Shows text such as "Your cash:1200 $", with no space after the colon.
-	PlayerCashTEXT.text = (RuntimeServices.op_Addition(RuntimeServices.op_Addition("Your cash:", GameManager.PlayersCASH), " $")) ; 
+	PlayerCashTEXT.text = "Your cash:" + GameManager.PlayersCASH + " $" ; 
  }
 
  public virtual IEnumerator BuyMore()
