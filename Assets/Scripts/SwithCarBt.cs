@@ -47,7 +47,7 @@ public class SwithCarBt : MonoBehaviour
 		theManager.showcurrentcarsfiche();
 	}
 
-	public virtual void rotateTo (float destpos)
+	public virtual void rotateTo (float offset)
 	{
 		// canSwitch stays false until OnComplete calls switchToSelectable. Presses during the 0.25
 		// s delay and the 0.75 s tween are ignored, and Update leaves the index as it is.
@@ -58,13 +58,13 @@ public class SwithCarBt : MonoBehaviour
 			canSwitch = false;
 			// The destination is relative to the current x. Left moves the podium +20 and Right
 			// moves it -20.
-			goPos = podium.transform.position.x + destpos;
+			goPos = podium.transform.position.x + offset;
 			var parms = new TweenParms();
 			parms.OnComplete(new TweenDelegate.TweenCallback(switchToSelectable));
-			parms.Prop("position", new Vector3(goPos, (float)(0), (float)(0)));
+			parms.Prop("position", new Vector3(goPos, 0f, 0f));
 			parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic);
 			parms.Delay(0.25f);
-			HOTween.To(podium.transform, (float)(0.75f), parms);
+			HOTween.To(podium.transform, 0.75f, parms);
 		}
 	}
 
@@ -72,29 +72,28 @@ public class SwithCarBt : MonoBehaviour
 	{
 		// Fade Effect Doesn't hit alpha 0 :()
 		var col = this.guiTexture.color;
-		col.a = (float)(1);
+		col.a = 1f;
 		guiTexture.color = col;
 		var i = 0;
 		var touches = Input.touches;
-		for (int _nbItems34 = touches.Length; i < _nbItems34; i++)
+		for (int touchCount = touches.Length; i < touchCount; i++)
 		{
 			// Only a touch that begins steps the car, so a held touch is not seen again.
 			if (this.guiTexture.HitTest(touches[i].position) && touches[i].phase == TouchPhase.Began)
 			{
-				var val = 0.35f;
-				var x = guiTexture.color;
-				x.a = val;
-				guiTexture.color = x;
-				var os = this.name;
+				var tint = guiTexture.color;
+				tint.a = 0.35f;
+				guiTexture.color = tint;
+				var buttonName = this.name;
 				// The index moves only when rotateTo takes the press, so it stays with the podium.
-				if ((os == "Left") && canSwitch)
+				if ((buttonName == "Left") && canSwitch)
 				{
 					theManager.VoitureActuel = theManager.VoitureActuel - 1;
 					rotateTo((float)(distanceBetween));
 				}
 				else
 				{
-					if ((os == "Right") && canSwitch)
+					if ((buttonName == "Right") && canSwitch)
 					{
 						theManager.VoitureActuel = theManager.VoitureActuel + 1;
 						rotateTo((float)(-distanceBetween));
@@ -105,19 +104,18 @@ public class SwithCarBt : MonoBehaviour
 		// With the mouse, the action fires on button release.
 		if ((Input.GetMouseButtonUp(0) && guiTexture.HitTest(Input.mousePosition)))
 		{
-			var val2 = 0.35f;
-			var x2 = base.guiTexture.color;
-			x2.a = val2;
-			base.guiTexture.color = x2;
-			var os2 = this.name;
-			if ((os2 == "Left") && canSwitch)
+			var tint = base.guiTexture.color;
+			tint.a = 0.35f;
+			base.guiTexture.color = tint;
+			var buttonName = this.name;
+			if ((buttonName == "Left") && canSwitch)
 			{
 				theManager.VoitureActuel = theManager.VoitureActuel - 1;
 				rotateTo((float)(distanceBetween));
 			}
 			else
 			{
-				if ((os2 == "Right") && canSwitch)
+				if ((buttonName == "Right") && canSwitch)
 				{
 					theManager.VoitureActuel = theManager.VoitureActuel + 1;
 					rotateTo((float)(-distanceBetween));

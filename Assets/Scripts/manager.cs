@@ -43,21 +43,20 @@ public class Manager : MonoBehaviour
 		var parms = new TweenParms();
 		// Slides the specs panel to x = -2 over 0.75 s; showcurrentcarsfiche brings it back to the
 		// origin.
-		parms.Prop("position", new Vector3(-2, (float)(0), (float)(0)));
+		parms.Prop("position", new Vector3(-2, 0f, 0f));
 		parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic);
-		HOTween.To(carSpecsContainer.transform, (float)(0.75f), parms);
-		var num = 0;
+		HOTween.To(carSpecsContainer.transform, 0.75f, parms);
 		var col = this.LockedPIC.color;
-		col.a = num;
+		col.a = 0;
 		LockedPIC.color = col;
 	}
 
 	public virtual void showcurrentcarsfiche ()
 	{
 		var parms = new TweenParms();
-		parms.Prop("position", new Vector3((float)(0), (float)(0), (float)(0)));
+		parms.Prop("position", new Vector3(0f, 0f, 0f));
 		parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic);
-		HOTween.To(carSpecsContainer.transform, (float)(0.75f), parms);
+		HOTween.To(carSpecsContainer.transform, 0.75f, parms);
 		// VoitureActuel is 1-based. Car 1 reads index 0 of every GameManager car array, so it must
 		// stay between 1 and CarNames.Length.
 		CarName = GameManager.CarNames[VoitureActuel - 1];
@@ -67,10 +66,9 @@ public class Manager : MonoBehaviour
 		// Buy is hidden. Any other string counts as locked and shows the lock at 0.75 alpha.
 		if ((GameManager.CarLock[VoitureActuel - 1] == "0"))
 		{
-			var num2 = 0;
-			var col2 = LockedPIC.color;
-			col2.a = num2;
-			LockedPIC.color = col2;
+			var col = LockedPIC.color;
+			col.a = 0;
+			LockedPIC.color = col;
 			this.RaceBT.gameObject.SetActive(true);
 			BuyBT.gameObject.SetActive(false);
 		}
@@ -78,10 +76,9 @@ public class Manager : MonoBehaviour
 		{
 			this.RaceBT.gameObject.SetActive(false);
 			BuyBT.gameObject.SetActive(true);
-			var val = 0.75f;
-			var x = LockedPIC.color;
-			x.a = val;
-			LockedPIC.color = x;
+			var col = LockedPIC.color;
+			col.a = 0.75f;
+			LockedPIC.color = col;
 		}
 	}
 
@@ -99,9 +96,9 @@ public class Manager : MonoBehaviour
 		{
 			Debug.Log("Open the BuyMore panel");
 			var parms = new TweenParms();
-			parms.Prop("position", BuyMoreTransform.position + new Vector3((float)(0), 6.5f, (float)(0)));
+			parms.Prop("position", BuyMoreTransform.position + new Vector3(0f, 6.5f, 0f));
 			parms.Ease(Holoville.HOTween.EaseType.EaseInOutCubic);
-			HOTween.To(BuyMoreTransform, (float)(0.75f), parms);
+			HOTween.To(BuyMoreTransform, 0.75f, parms);
 			yield return new WaitForSeconds(0.50f);
 			btmoredolls.SetActive(false);
 			parms.AutoKill(true);
