@@ -16,31 +16,29 @@ public class BuyBt : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.manager = (Manager)((Manager)GameObject.Find("Podium").GetComponent(typeof(Manager)));
+		this.manager = (Manager)GameObject.Find("Podium").GetComponent(typeof(Manager));
 	}
 
 	public virtual void Update()
 	{
-		float num = 1f;
 		// Alpha goes back to full every frame, so the dimmed look set on a press lasts only that
 		// frame.
-		Color tint = ((Component)this).guiTexture.color;
-		float num2 = (tint.a = num);
-		Color color = (((Component)this).guiTexture.color = tint);
-		int num3 = 0;
+		Color tint = guiTexture.color;
+		tint.a = 1f;
+		guiTexture.color = tint;
+		int i = 0;
 		Touch[] touches = Input.touches;
 		int length = touches.Length;
-		for (; num3 < length; num3++)
+		for (; i < length; i++)
 		{
-			if (((GUIElement)((Component)this).guiTexture).HitTest((Vector3)touches[num3].position))
+			if (guiTexture.HitTest(touches[i].position))
 			{
-				if (touches[num3].phase == TouchPhase.Began)
+				if (touches[i].phase == TouchPhase.Began)
 				{
 					this.TryToBuy();
-					float a = (float)0.2f;
-					Color tint2 = ((Component)this).guiTexture.color;
-					float num4 = (tint2.a = a);
-					Color color2 = (((Component)this).guiTexture.color = tint2);
+					tint = guiTexture.color;
+					tint.a = 0.2f;
+					guiTexture.color = tint;
 				}
 			}
 		}
@@ -52,12 +50,11 @@ public class BuyBt : MonoBehaviour
 		}
 		if (Input.GetMouseButtonDown(0))
 		{
-			if (((GUIElement)((Component)this).guiTexture).HitTest(Input.mousePosition))
+			if (guiTexture.HitTest(Input.mousePosition))
 			{
-				float a2 = (float)0.2f;
-				Color tint3 = ((Component)this).guiTexture.color;
-				float num5 = (tint3.a = a2);
-				Color color3 = (((Component)this).guiTexture.color = tint3);
+				tint = guiTexture.color;
+				tint.a = 0.2f;
+				guiTexture.color = tint;
 				this.TryToBuy();
 				Debug.Log("Buy Clicked");
 			}
@@ -67,8 +64,8 @@ public class BuyBt : MonoBehaviour
 	public virtual void TryToBuy()
 	{
 		// VoitureActuel counts from 1, while the cost and lock arrays count from 0.
-		this.carCost = (int)GameManager.CarCost[this.manager.VoitureActuel - 1];
-		Debug.Log(RuntimeServices.op_Addition("La voiture coute ", this.carCost));
+		this.carCost = GameManager.CarCost[this.manager.VoitureActuel - 1];
+		Debug.Log("La voiture coute " + this.carCost);
 		// The comparison is strict, so cash equal to the price is not enough.
 		if (this.carCost < GameManager.PlayersCASH)
 		{

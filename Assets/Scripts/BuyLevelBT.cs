@@ -21,35 +21,33 @@ public class BuyLevelBT : MonoBehaviour
 	public virtual void Start()
 	{
 		// The cost is read once in Start, so changes to TrackCost afterwards are not seen.
-		this.levelCost = (int)GameManager.TrackCost[this.levelToBuy];
+		this.levelCost = GameManager.TrackCost[this.levelToBuy];
 	}
 
 	public virtual void Update()
 	{
-		float a = 1f;
-		Color tint = ((Component)this).guiTexture.color;
-		float num = (tint.a = a);
-		Color color = (((Component)this).guiTexture.color = tint);
-		int num2 = 0;
+		Color tint = guiTexture.color;
+		tint.a = 1f;
+		guiTexture.color = tint;
+		int i = 0;
 		Touch[] touches = Input.touches;
 		int length = touches.Length;
-		for (; num2 < length; num2++)
+		for (; i < length; i++)
 		{
-			Touch touch2 = touches[num2];
-			if (((GUIElement)((Component)this).guiTexture).HitTest((Vector3)touch2.position))
+			Touch touch = touches[i];
+			if (guiTexture.HitTest(touch.position))
 			{
 				// Once clicked is set, a touch or click on the button leaves Update right away.
 				if (this.clicked)
 				{
 					return;
 				}
-				if (touch2.phase == TouchPhase.Began)
+				if (touch.phase == TouchPhase.Began)
 				{
 					this.TryToBuy();
-					float a2 = (float)0.2f;
-					Color tint2 = ((Component)this).guiTexture.color;
-					float num3 = (tint2.a = a2);
-					Color color2 = (((Component)this).guiTexture.color = tint2);
+					tint = guiTexture.color;
+					tint.a = 0.2f;
+					guiTexture.color = tint;
 				}
 			}
 		}
@@ -61,16 +59,15 @@ public class BuyLevelBT : MonoBehaviour
 		}
 		if (Input.GetMouseButtonDown(0))
 		{
-			if (((GUIElement)((Component)this).guiTexture).HitTest(Input.mousePosition))
+			if (guiTexture.HitTest(Input.mousePosition))
 			{
 				if (this.clicked)
 				{
 					return;
 				}
-				float a3 = (float)0.2f;
-				Color tint3 = ((Component)this).guiTexture.color;
-				float num4 = (tint3.a = a3);
-				Color color3 = (((Component)this).guiTexture.color = tint3);
+				tint = guiTexture.color;
+				tint.a = 0.2f;
+				guiTexture.color = tint;
 				this.TryToBuy();
 				Debug.Log("Buy Clicked");
 			}
