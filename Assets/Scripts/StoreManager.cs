@@ -78,7 +78,7 @@ public class StoreManager : MonoBehaviour
  public virtual void Update()
  {
 	// Cash is shown as, for example, "1200 T$", refreshed every frame.
-	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManager.PlayersCASH, " T$"))) ; 
+	playerCashTXT.text = GameManager.PlayersCASH + " T$" ; 
  
  }
  
@@ -108,7 +108,7 @@ public class StoreManager : MonoBehaviour
 		currentChoice = max - 1 ; else
 	if (currentChoice == max)
 		currentChoice = 0;
-	Debug.Log((RuntimeServices.op_Addition("Updating camera ", currentChoice))) ; 
+	Debug.Log("Updating camera " + currentChoice) ; 
 	StartCoroutine(UpdateCamera()) ; 
  }
  
@@ -129,8 +129,8 @@ public class StoreManager : MonoBehaviour
  {
 	if (GameManager.CurrentScene == 0)
 	{
-		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.CarNames[currentChoice]))) ; 
-		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.CarCostHuman[currentChoice]))) ; 
+		tName.text = string.Empty + GameManager.CarNames[currentChoice] ; 
+		tPrice.text = string.Empty + GameManager.CarCostHuman[currentChoice] ; 
 		// Lock flags are strings: "1" means locked and anything else is treated as unlocked.
 		if (GameManager.CarLock[currentChoice] == "1")
 		{
@@ -148,8 +148,8 @@ public class StoreManager : MonoBehaviour
 	else
 	if (GameManager.CurrentScene == 1)
 	{
-		tName.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.TrackNames[currentChoice]))) ; 
-		tPrice.text = ((RuntimeServices.op_Addition(string.Empty, GameManager.TrackCostHuman[currentChoice]))) ; 
+		tName.text = string.Empty + GameManager.TrackNames[currentChoice] ; 
+		tPrice.text = string.Empty + GameManager.TrackCostHuman[currentChoice] ; 
 		if (GameManager.TrackLock[currentChoice] == "1")
 		{
 			btLock.gameObject.SetActive(true) ; 
@@ -163,7 +163,7 @@ public class StoreManager : MonoBehaviour
 			btLock.gameObject.SetActive(false) ; 
 		}
 	}
-	playerCashTXT.text = ((RuntimeServices.op_Addition(GameManager.PlayersCASH, " T$"))) ; 
+	playerCashTXT.text = GameManager.PlayersCASH + " T$" ; 
  }
  
  public virtual void PlayGame()
