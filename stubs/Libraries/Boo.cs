@@ -14,10 +14,6 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        public static string op_Addition(string lhs, string rhs) => lhs + rhs;
-        public static string op_Addition(string lhs, object rhs) => lhs + rhs;
-        public static string op_Addition(object lhs, string rhs) => lhs + rhs;
-
         // Converts a value the way UnityScript's implicit casts do: identity, numeric conversions,
         // and element-wise array conversion.
         public static object Coerce(object value, Type toType)

@@ -1,4 +1,4 @@
-// Stand-in for UnityScript.Lang (the UnityScript runtime's Array and length extension)
+// Stand-in for UnityScript.Lang (the UnityScript runtime's Array)
 // (library replacement; the original assembly is not available here).
 using System.Collections.Generic;
 
@@ -27,10 +27,5 @@ namespace UnityScript.Lang
         }
 
         public void Clear() => items.Clear();
-    }
-
-    public static class Extensions
-    {
-        public static int get_length(System.Array array) => array.Length;
     }
 }
