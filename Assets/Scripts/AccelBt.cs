@@ -13,20 +13,20 @@ public class AccelBt : MonoBehaviour
         // Released each frame: accel is 1 only while a touch is on the pad this frame.
         this.accel = 0;
         int i;
-        Touch[] touches;
-        int touchCount;
-        float alpha = 0.2f;
+        Touch[] data;
+        int len;
+        float a = 0.2f;
         Color renderColor = this.guiTexture.color;
-        renderColor.a = alpha;
+        renderColor.a = a;
         this.guiTexture.color = renderColor;
         // Any touch over the pad makes it more opaque and sets accel; more than one touch gives
         // the same result.
-        for (i = 0, touches = Input.touches, touchCount = touches.Length; i < touchCount; i++)
-        if (this.guiTexture.HitTest(touches[i].position))
+        for (i = 0, data = Input.touches, len = data.Length; i < len; i++)
+        if (this.guiTexture.HitTest(data[i].position))
         {
-            alpha = 0.75f;
+            a = 0.75f;
             renderColor = this.guiTexture.color;
-            renderColor.a = alpha;
+            renderColor.a = a;
             this.guiTexture.color = renderColor;
             this.accel = 1;
         }

@@ -9,8 +9,8 @@ public class AirZone : MonoBehaviour
     private Camera cameraToSwap;
     private Camera baseCamera;
     private AudioSource Music;
-    private AudioListener stuntCamListener;
-    private AudioListener mainCamListener;
+    private AudioListener Cam2audio;
+    private AudioListener Cam1audio;
     private float SlowDown;
     private float NormalSpeed;
     private GameObject gsl;
@@ -31,9 +31,9 @@ public class AirZone : MonoBehaviour
         this.levelmanager = (LevelManager)GameObject.Find("LevelManager").GetComponent(typeof(LevelManager));
         this.Counter = 0f;
         this.baseCamera = GameObject.Find("Main Camera").GetComponent(typeof(Camera)) as Camera;
-        this.mainCamListener = GameObject.Find("Main Camera").GetComponent(typeof(AudioListener)) as AudioListener;
-        this.stuntCamListener = GameObject.Find("StunCam").GetComponent(typeof(AudioListener)) as AudioListener;
-        this.stuntCamListener.enabled = false;
+        this.Cam1audio = GameObject.Find("Main Camera").GetComponent(typeof(AudioListener)) as AudioListener;
+        this.Cam2audio = GameObject.Find("StunCam").GetComponent(typeof(AudioListener)) as AudioListener;
+        this.Cam2audio.enabled = false;
         this.cameraToSwap = GameObject.Find("StunCam").GetComponent(typeof(Camera)) as Camera;
         this.cameraToSwap.enabled = false;
         this.Music = (AudioSource)GameObject.Find("Music").GetComponent(typeof(AudioSource));
@@ -86,15 +86,15 @@ public class AirZone : MonoBehaviour
         this.baseCamera.gameObject.SetActive(true);
         // Only one audio listener is enabled at a time, so only the active camera hears.
         this.cameraToSwap.camera.enabled = false;
-        this.stuntCamListener.enabled = false;
-        this.mainCamListener.enabled = true;
+        this.Cam2audio.enabled = false;
+        this.Cam1audio.enabled = true;
     }
     public virtual void switchToSlowCamera()
     {
         Debug.Log("Switch to Slow mot cam");
         this.cameraToSwap.gameObject.SetActive(true);
-        this.stuntCamListener.enabled = true;
-        this.mainCamListener.enabled = false;
+        this.Cam2audio.enabled = true;
+        this.Cam1audio.enabled = false;
         this.cameraToSwap.camera.enabled = true;
         this.baseCamera.gameObject.SetActive(false);
     }

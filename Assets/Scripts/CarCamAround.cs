@@ -46,10 +46,10 @@ public class CarCamAround : MonoBehaviour
         wantedPosition.y = currentHeight;
         // A rate of 10 per second closes most of the gap within a few frames without snapping.
         this.transform.position = Vector3.Lerp(this.transform.position, wantedPosition, Time.deltaTime * 10);
-        Vector3 groundPoint = this.target.position;
+        Vector3 _pointTotarget = this.target.position;
         // The camera looks at the target's ground point, not its centre.
-        groundPoint.y = 0f;
-        this.transform.LookAt(groundPoint);
+        _pointTotarget.y = 0f;
+        this.transform.LookAt(_pointTotarget);
     }
     public virtual void Main()
     {

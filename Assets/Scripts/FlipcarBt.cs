@@ -18,15 +18,15 @@ public class FlipcarBt : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int i = 0;
+		int num = 0;
 		Touch[] touches = Input.touches;
 		int length = touches.Length;
-		for (; i < length; i++)
+		for (; num < length; num++)
 		{
-			Touch touch = touches[i];
-			if (guiTexture.HitTest(touch.position))
+			Touch touch2 = touches[num];
+			if (guiTexture.HitTest(touch2.position))
 			{
-				if (touch.phase == TouchPhase.Began)
+				if (touch2.phase == TouchPhase.Began)
 				{
 					Color tint = guiTexture.color;
 					tint.a = 0.25f;
@@ -53,11 +53,11 @@ public class FlipcarBt : MonoBehaviour
 		tint.a = 1f;
 		// Full alpha is restored here, which undoes the dim set by the press.
 		guiTexture.color = tint;
-		GameObject car = GameObject.Find("Car");
+		GameObject gameObject = GameObject.Find("Car");
 		// Lifts the car by 2 units before resetting its rotation, so it does not reset inside the
 		// ground.
-		car.transform.position = new Vector3(car.transform.position.x, car.transform.position.y + 2, car.transform.position.z);
-		car.transform.rotation = Quaternion.identity;
+		gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 2, gameObject.transform.position.z);
+		gameObject.transform.rotation = Quaternion.identity;
 		// Resumes play after the reset, so the car is righted while the game is still paused.
 		this.pManager.UnPauseTheGame();
 	}

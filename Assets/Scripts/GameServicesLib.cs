@@ -351,7 +351,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 
 	public string SupersonicAppId = string.Empty;
 	public string SupersonicUniqueUserId = string.Empty;
-	GameObject noMoreOffersText;
+	GameObject NoMoreOffersRenderer;
 
 	public void InitSupersonicads(){
 		Debug.Log("Supersonic Init");
@@ -368,8 +368,8 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 
 			}else{
 				Debug.Log("no more offers");
-				noMoreOffersText = GameObject.Find("NoMoreOffersText");
-				noMoreOffersText.GetComponent<MeshRenderer>().enabled = true;
+				NoMoreOffersRenderer = GameObject.Find("NoMoreOffersText");
+				NoMoreOffersRenderer.GetComponent<MeshRenderer>().enabled = true;
 				Invoke("DisableNoMoreOffers",2.5f);
 			}
 		}
@@ -409,7 +409,7 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 	}
 
 	public void DisableNoMoreOffers(){
-			noMoreOffersText.GetComponent<MeshRenderer>().enabled = false;
+			NoMoreOffersRenderer.GetComponent<MeshRenderer>().enabled = false;
 	}
 	
 	void RVNoMoreOffers()
@@ -590,30 +590,30 @@ public class GameServicesLib : MonoSingleton<GameServicesLib> {
 		if (www.error == null){
 			hasNetwork = true;
 			Debug.Log("J'air récupérer les data serveur");
-			string[] fields = www.text.Split(new string[] { "###" }, StringSplitOptions.None);
+			string[] arr = www.text.Split(new string[] { "###" }, StringSplitOptions.None);
 			isPersonalAdsInit = true;
 			int index = 0;
-			foreach(string field in fields){
+			foreach(string field in arr){
 				Debug.Log(index + " : " + field);
 				index++;
 			}
-			if(fields.Length >= 8){
+			if(arr.Length >= 8){
 				serverDataCompleted=true;
-				AutoPromoMarketUrl = fields[1];
-				AutoPromoPicture = fields[2];
-				CurrentAdNetwork = fields[3];
-				ModeAgressif = fields[4];
-				Delayvar = float.Parse(fields[5], System.Globalization.CultureInfo.InvariantCulture);
-				Frequence = int.Parse(fields[6]);
-				HomeAd = fields[7] == "0"?false:true;
+				AutoPromoMarketUrl = arr[1];
+				AutoPromoPicture = arr[2];
+				CurrentAdNetwork = arr[3];
+				ModeAgressif = arr[4];
+				Delayvar = float.Parse(arr[5], System.Globalization.CultureInfo.InvariantCulture);
+				Frequence = int.Parse(arr[6]);
+				HomeAd = arr[7] == "0"?false:true;
 				GameManager.frequencePub = Frequence;
 				Debug.Log("Frequence " + Frequence);
 				StartCoroutine("loadDistantPromoPic");
 			}else{
 				serverDataCompleted = false;
 				Debug.Log("Les datas récupérées sont incomplete : ");
-				for(int i=0;i<fields.Length;i++){
-					Debug.Log("data "+(i+1)+" : "+fields[i]);
+				for(int i=0;i<arr.Length;i++){
+					Debug.Log("data "+(i+1)+" : "+arr[i]);
 				}
 				AutoPromoMarketUrl = defaultMarketUrl;
 				HomeAd = false;

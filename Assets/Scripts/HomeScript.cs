@@ -17,7 +17,7 @@ namespace Assets.Scripts
         private Transform _meuf;
         private Transform _steak;
         private Transform _logo;
-        private Transform _playButton;
+        private Transform _btn;
         public GameObject BtRate;
         public GameObject BtRank;
 
@@ -25,7 +25,7 @@ namespace Assets.Scripts
         private Vector3 _meufVector3;
         private Vector3 _steakVector3;
         private Vector3 _logoVector3;
-        private Vector3 _playButtonPosition;
+        private Vector3 _btnVector3;
         private Vector3 _btRankVector3;
         private Vector3 _btRateVector3;
 
@@ -39,7 +39,7 @@ namespace Assets.Scripts
             _meuf = GameObject.Find("meuf").GetComponent<Transform>();
             _steak = GameObject.Find("Steack").GetComponent<Transform>();
             _logo = GameObject.Find("Logo").GetComponent<Transform>();
-            _playButton = GameObject.Find("T_0016_BT_Play").GetComponent<Transform>();
+            _btn = GameObject.Find("T_0016_BT_Play").GetComponent<Transform>();
 
             // Layout positions are recorded before the offsets below, so the tweens return each
             // object to where it was placed.
@@ -47,7 +47,7 @@ namespace Assets.Scripts
             _meufVector3 = _meuf.localPosition;
             _steakVector3 = _steak.localPosition;
             _logoVector3 = _logo.localPosition;
-            _playButtonPosition = _playButton.localPosition;
+            _btnVector3 = _btn.localPosition;
             if (BtRank != null)
             {
                 _btRankVector3 = BtRank.transform.localPosition;
@@ -64,7 +64,7 @@ namespace Assets.Scripts
             _meuf.position += new Vector3(0, -15, 0);
             _steak.position += new Vector3(0, -15, 0);
             _logo.position += new Vector3(10, 0, 0);
-            _playButton.position += new Vector3(10, 0, 0);
+            _btn.position += new Vector3(10, 0, 0);
             if (BtRank != null)
             {
                 BtRank.transform.localPosition += new Vector3(10, 0, 0);
@@ -161,9 +161,9 @@ namespace Assets.Scripts
 
            
 
-            parms.Prop("localPosition", _playButtonPosition);
+            parms.Prop("localPosition", _btnVector3);
             parms.Delay(0.5f);
-            HOTween.To(_playButton, 0.5f, parms);
+            HOTween.To(_btn, 0.5f, parms);
 
             PushStart.gameObject.SetActive(false);
         }

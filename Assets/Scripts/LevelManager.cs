@@ -121,13 +121,13 @@ public class LevelManager : MonoBehaviour {
         // up.
         startPos.y = 200;
         t.transform.position = startPos;
-        var parms = new TweenParms().Prop("localPosition", new Vector3(0, -96, 0)).Ease(EaseType.EaseInOutExpo);
-        HOTween.To(t.transform, .2f, parms);
+        var parms3 = new TweenParms().Prop("localPosition", new Vector3(0, -96, 0)).Ease(EaseType.EaseInOutExpo);
+        HOTween.To(t.transform, .2f, parms3);
         
         yield return new WaitForSeconds(2);
         
-        parms = new TweenParms().Prop("localPosition", new Vector3(0, 200, 0)).Ease(EaseType.EaseInOutExpo);
-        HOTween.To(t.transform, .2f, parms);
+        parms3 = new TweenParms().Prop("localPosition", new Vector3(0, 200, 0)).Ease(EaseType.EaseInOutExpo);
+        HOTween.To(t.transform, .2f, parms3);
         yield return new WaitForSeconds(0.5f);
         t.gameObject.SetActive(false);
         
@@ -288,8 +288,8 @@ public class LevelManager : MonoBehaviour {
 
 
 
-        var parms = new TweenParms().Prop("localPosition", new Vector3(0, 0, 0)).Ease(EaseType.EaseOutElastic);
-        HOTween.To(RaceResultPanel.transform, 1, parms);
+        var parms2 = new TweenParms().Prop("localPosition", new Vector3(0, 0, 0)).Ease(EaseType.EaseOutElastic);
+        HOTween.To(RaceResultPanel.transform, 1, parms2);
 
         var tdelay = 0.75f;
         yield return new WaitForSeconds(tdelay);

@@ -22,16 +22,16 @@ public class introAnim : MonoBehaviour
 		}
 	}
 
-	public virtual void tweenSomeBody (Transform element, Vector3 dest, int num)
+	public virtual void tweenSomeBody (Transform ob, Vector3 dest, int num)
 	{
 		// baseDelay is quartered on every call: 0.25 becomes 0.0625, then 0.015625. The delays
 		// therefore approach 2 s.
 		this.baseDelay *= 0.25f;
-		element.gameObject.SetActive(true);
+		ob.gameObject.SetActive(true);
 		var parms = new TweenParms();
 		parms.Prop("position", dest);
 		parms.Ease(Holoville.HOTween.EaseType.EaseOutSine);
 		parms.Delay(baseDelay + 2);
-		HOTween.To(element.transform, dureeVoiture, parms);
+		HOTween.To(ob.transform, dureeVoiture, parms);
 	}
 }
